@@ -1,0 +1,6 @@
+namespace SellaVio
+{
+    public static partial class BarcodeHelper
+    {
+    }
+}

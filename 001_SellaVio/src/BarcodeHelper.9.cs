@@ -1,0 +1,150 @@
+using System.Text;
+using Newtonsoft.Json;
+
+namespace SellaVio
+{
+    public static partial class BarcodeHelper
+    {
+        /// <summary>
+        /// Handles the ADD_PROV_BARCODE_RESPONSE Task (DPCIdentifier == AW0)
+        /// </summary>
+        /// <param name="tempMDM0">tempMDM0</param>
+        /// <returns>string</returns>
+        private static string GetAW0Task(string tempMDM0)
+        {
+            StringBuilder sb = new StringBuilder("\"AW0\":\"");
+            dynamic o2 = JsonConvert.DeserializeObject(tempMDM0);
+
+            // Only the exact strings "true" and "True" count; any other value, including "TRUE",
+            // yields an empty string instead of a fragment.
+            string includeInOutput = o2.IncludeInOutput;
+            if (includeInOutput == "true" || includeInOutput == "True")
+            {
+                string apkType = o2.ApkType;
+
+                // ApkType accepts either the name or its digit ("Local"/"0", "URL"/"1"); any other
+                // value appends no app source at all.
+                if (apkType == "Local" || apkType == "0")
+                {
+                    string serverIP = Config.serverConfig.ServerIpAddress;
+                    string serverPort = Config.serverConfig.ServerPort.ToString();
+                    string apkFileName = o2.ApkFileName;
+
+                    // Port 19830 is left out of the address, giving "S:host::file"; any other port
+                    // is written as "S:host:port::file".
+                    if (serverPort == "19830")
+                    {
+                        sb.Append("FT:" + 0 + ";S:" + serverIP + "::" + apkFileName);
+                    }
+                    else
+                    {
+                        sb.Append("FT:" + 0 + ";S:" + serverIP + ":" + serverPort + "::" + apkFileName);
+                    }
+                }
+                else if (apkType == "URL" || apkType == "1")
+                {
+                    string apkURL = o2.ApkURL;
+
+                    sb.Append("FT:" + 1 + ";U:" + apkURL);
+                }
+
+                string credentialsType = o2.CredentialsType;
+                if (credentialsType == "Local" || credentialsType == "0")
+                {
+                    string concatCreds = o2.CredentialsFileName;
+                    string serverIP = Config.serverConfig.ServerIpAddress;
+                    string serverPort = Config.serverConfig.ServerPort.ToString();
+
+                    if (serverPort == "19830")
+                    {
+                        sb.Append(";CT:0;S2:" + serverIP + "::" + concatCreds + "\"");
+                    }
+                    else
+                    {
+                        sb.Append(";CT:0;S2:" + serverIP + ":" + serverPort + "::" + concatCreds + "\"");
+                    }
+                }
+                else if (credentialsType == "URL" || credentialsType == "1")
+                {
+                    string concatCreds = o2.CredentialsURL;
+                    // The closing quote of the fragment is appended only here or in the Local
+                    // branch, so an unrecognised CredentialsType leaves the value unterminated.
+                    sb.Append(";CT:1;U2:" + concatCreds + "\"");
+                }
+
+                return sb.ToString();
+            }
+            else
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Handles the ADD_PROV_BARCODE_RESPONSE Task (DPCIdentifier == AVL0)
+        /// </summary>
+        /// <param name="tempMDM0">tempMDM0</param>
+        /// <returns>string</returns>
+        private static string GetAVL0Task(string tempMDM0)
+        {
+            // The result has the form "AVL0":"FT:...;O:n;ID:...;P:...;SV:...", a key and quoted
+            // value without surrounding braces.
+            StringBuilder sb = new StringBuilder("\"AVL0\":\"");
+            dynamic o2 = JsonConvert.DeserializeObject(tempMDM0);
+
+            string includeInOutput = o2.IncludeInOutput;
+            if (includeInOutput == "true" || includeInOutput == "True")
+            {
+                string apkType = o2.ApkType;
+                string deviceOwner = o2.DeviceOwner;
+                string enrollID = o2.EnrollId;
+                string password = o2.Password;
+                // Here SV comes from the JSON "Server" field, not from the local server
+                // configuration used for the app download.
+                string serverIP = o2.Server;
+
+                if (apkType == "Local" || apkType == "0")
+                {
+                    string serverIpAddress = Config.serverConfig.ServerIpAddress;
+                    string serverPort = Config.serverConfig.ServerPort.ToString();
+                    string apkFileName = o2.ApkFileName;
+
+                    if (serverPort == "19830")
+                    {
+                        sb.Append("FT:" + 0 + ";S:" + serverIpAddress + "::" + apkFileName);
+                    }
+                    else
+                    {
+                        sb.Append("FT:" + 0 + ";S:" + serverIpAddress + ":" + serverPort + "::" + apkFileName);
+                    }
+                }
+                else if (apkType == "URL" || apkType == "1")
+                {
+                    string apkURL = o2.ApkURL;
+                    sb.Append("FT:" + 1 + ";U:" + apkURL);
+                }
+
+                // Anything other than "true" or "True", including a missing field, is written as
+                // O:0.
+                if (deviceOwner == "true" || deviceOwner == "True")
+                {
+                    sb.Append(";O:" + 1);
+                }
+                else
+                {
+                    sb.Append(";O:" + 0);
+                }
+
+                // This is the only place that closes the quoted value, so the AVL0 fragment always
+                // ends with a quote once IncludeInOutput passes.
+                sb.Append(";ID:" + enrollID + ";P:" + password + ";SV:" + serverIP + "\"");
+
+                return sb.ToString();
+            }
+            else
+            {
+                return "";
+            }
+        }
+    }
+}
