@@ -113,8 +113,9 @@ namespace VeldaNor
 
                         // cmd changes to the folder of this executable before running the service
                         // binary, so ValtaDex.exe must sit next to it. The quotes let
-                        // the path contain spaces.
-                        info.Arguments = "/C cd \"" + _exePath + @"""";
+                        // the path contain spaces; the trailing backslash is left out so that it
+                        // does not escape the closing quote.
+                        info.Arguments = "/C cd \"" + _exePath.TrimEnd('\\') + @"""";
                         info.Arguments += @"&ValtaDex.exe install";
 
                         p.StartInfo = info;
@@ -291,7 +292,7 @@ namespace VeldaNor
 
                         // The & joins the commands without checking results, so the firewall rule
                         // is removed even when the stop or uninstall step fails.
-                        info.Arguments = "/C cd \"" + _exePath + @"""";
+                        info.Arguments = "/C cd \"" + _exePath.TrimEnd('\\') + @"""";
                         info.Arguments += @"&ValtaDex.exe stop";
                         info.Arguments += @"&ValtaDex.exe uninstall";
                         info.Arguments += @"&netsh advfirewall firewall delete rule name=""VALBERIO Setup Console""";
