@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using DataObjects;
+using static SellaVio.DataObjects;
 namespace SellaVio
 {
     public static partial class BarcodeHelper

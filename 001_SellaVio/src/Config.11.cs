@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq.Expressions;
 using System.Threading;
 using Newtonsoft.Json;
-using DataObjects;
+using static SellaVio.DataObjects;
 using System.Security.Cryptography;
 
 namespace SellaVio

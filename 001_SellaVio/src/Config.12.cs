@@ -1,4 +1,4 @@
-using DataObjects;
+using static SellaVio.DataObjects;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
-using DataObjects;
+using static SellaVio.DataObjects;
 
 namespace SellaVio
 {

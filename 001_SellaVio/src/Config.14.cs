@@ -4,7 +4,7 @@ using System.IO;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using DataObjects;
+using static SellaVio.DataObjects;
 
 namespace SellaVio
 {

@@ -3,7 +3,7 @@ namespace SellaVio
     using System;
     using System.Collections.Generic;
     using System.IO;
-    using SellaVio.DataObjects;
+    using static SellaVio.DataObjects;
 
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;

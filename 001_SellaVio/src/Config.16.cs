@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using Newtonsoft.Json;
-using DataObjects;
+using static SellaVio.DataObjects;
 using Microsoft.Win32;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;

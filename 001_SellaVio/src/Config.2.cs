@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
-using DataObjects;
+using static SellaVio.DataObjects;
 using Newtonsoft.Json;
 using System.Security.Principal;
 using Newtonsoft.Json.Serialization;

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Text;
 using System.Reflection; 
 
-using DataObjects;
+using static SellaVio.DataObjects;
 using System.Diagnostics;
 using System.IO;
 
 
 namespace SellaVio
 {
-    public static class Config
+    public static partial class Config
     {
         /// <summary>
         /// Stays null until assigned elsewhere.

@@ -2,11 +2,8 @@ using System;
 using System.IO;
 using Newtonsoft.Json;
 using System.Security.AccessControl;
-using AmazonKindleConfigurator;
-using Logger;
-using DataObjects;
+using static SellaVio.DataObjects;
 using System.Collections.Generic;
-using Amazon.DataObjects;
 using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;
 

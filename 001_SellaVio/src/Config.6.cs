@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DataObjects;
+using static SellaVio.DataObjects;
 using Newtonsoft.Json;
 using System.IO;
 using Newtonsoft.Json.Linq;

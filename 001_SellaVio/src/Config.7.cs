@@ -6,10 +6,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
-using static DataObjects.Functions;
-using static DataObjects.Enums;
-using static DataObjects.Generic;
-using static DataObjects;
+using static SellaVio.DataObjects;
 using static SellaVio.Crypt;
 
 namespace SellaVio

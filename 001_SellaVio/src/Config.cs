@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 using Newtonsoft.Json;
 using Microsoft.Win32;
 using System.Security.Principal;
-using DataObjects;
+using static SellaVio.DataObjects;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 
@@ -14,7 +14,6 @@ namespace SellaVio
 	public static partial class Config
 	{
 		public static SetupServerConfiguration serverConfig;
-		public static List<NamedConfiguration> namedConfigs;
 		public static RegistrationConfiguration registrationConfig;
 		public static bool Load(string applicationVersion)
 		{

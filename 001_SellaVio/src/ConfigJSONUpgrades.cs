@@ -1,4 +1,4 @@
-using DataObjects;
+using static SellaVio.DataObjects;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -129,8 +129,7 @@ namespace SellaVio {
             config.DST = new Generic { SettingName = "DST", Value = "200", IncludeInOutput = false };
             SetConfigValue(config.ConfigurationName, "DST", config.DST);
 
-            // SKE, LED0 and LED1 are the last settings added by this upgrade. The 1_33 upgrade
-            // stops before them and does not set these three.
+            // SKE, LED0 and LED1 are the last settings added by this upgrade.
             config.SKE = new Generic { SettingName = "SKE", Value = false, IncludeInOutput = false };
             SetConfigValue(config.ConfigurationName, "SKE", config.SKE);
 
@@ -163,9 +162,9 @@ namespace SellaVio {
         private static void UpdateVersion1_33(NamedConfiguration config) {
             //we upgrade the JSON by adding the new properties from the 1_33 version
             config.DS0 = new Generic { SettingName = "DS0", Value = "Default", IncludeInOutput = false };
-            // This method sets the same settings as the 1_34 upgrade from DS0 through DST, with
-            // the same defaults. It does not set SKE, LED0, LED1, CPW or NPW, so those properties
-            // are written back unchanged.
+            // This method sets the same settings as the 1_34 upgrade from DS0 through LED1, with
+            // the same defaults. It does not set CPW or NPW, so those properties are written back
+            // unchanged.
             SetConfigValue(config.ConfigurationName, "DS0", config.DS0);
 
             config.WVL0 = new Generic { SettingName = "WVL0", Value = false, IncludeInOutput = false };
@@ -258,6 +257,15 @@ namespace SellaVio {
 
             config.DST = new Generic { SettingName = "DST", Value = "200", IncludeInOutput = false };
             SetConfigValue(config.ConfigurationName, "DST", config.DST);
+
+            config.SKE = new Generic { SettingName = "SKE", Value = false, IncludeInOutput = false };
+            SetConfigValue(config.ConfigurationName, "SKE", config.SKE);
+
+            config.LED0 = new Generic { SettingName = "LED0", Value = "00003F", IncludeInOutput = false };
+            SetConfigValue(config.ConfigurationName, "LED0", config.LED0);
+
+            config.LED1 = new Generic { SettingName = "LED1", Value = false, IncludeInOutput = false };
+            SetConfigValue(config.ConfigurationName, "LED1", config.LED1);
 
             //save the updated configuration
             config.Version = version;
@@ -371,7 +379,7 @@ namespace SellaVio {
             config.DST = new Generic { SettingName = "DST", Value = "200", IncludeInOutput = false };
             SetConfigValue(config.ConfigurationName, "DST", config.DST);
 
-            // SKE, LED0 and LED1 are set here, unlike in the 1_33 upgrade.
+            // SKE, LED0 and LED1 are set here, as in the 1_33 upgrade.
             config.SKE = new Generic { SettingName = "SKE", Value = false, IncludeInOutput = false };
             SetConfigValue(config.ConfigurationName, "SKE", config.SKE);
 
@@ -504,7 +512,7 @@ namespace SellaVio {
             config.DST = new Generic { SettingName = "DST", Value = "200", IncludeInOutput = false };
             SetConfigValue(config.ConfigurationName, "DST", config.DST);
 
-            // SKE, LED0 and LED1 are set here, unlike in the 1_33 upgrade.
+            // SKE, LED0 and LED1 are set here, as in the 1_33 upgrade.
             config.SKE = new Generic { SettingName = "SKE", Value = false, IncludeInOutput = false };
             SetConfigValue(config.ConfigurationName, "SKE", config.SKE);
 
