@@ -12,7 +12,7 @@ namespace SellaVio
         /// "/%@%/{...}" block holding the password, the networks (the persistent one last) and
         /// every setting marked for output. Returns an empty string when nothing is marked.
         /// </summary>
-        private static string ConfigureJsonData(string rawJson)
+        public static string ConfigureJsonData(string rawJson)
         {
             JObject config = JObject.Parse(rawJson);
             List<string> tasks = new List<string>();
@@ -35,7 +35,7 @@ namespace SellaVio
         /// two-dimensional payload, each led by the password so that every scanned code carries it.
         /// The persistent network comes last, since joining it ends the setup.
         /// </summary>
-        private static List<string> ConfigureOneDimBarcodeList(string rawJson)
+        public static List<string> ConfigureOneDimBarcodeList(string rawJson)
         {
             JObject config = JObject.Parse(rawJson);
             List<string> tasks = new List<string>();

@@ -1,5 +1,5 @@
 using SellaVio;
-using SellaVio.DataObjects;
+using static SellaVio.DataObjects;
 using PriteNix.App_Code;
 using PriteNix;
 using PriteNix.Layouts;
@@ -1037,9 +1037,9 @@ namespace PriteNix
 
         private void ConfigExplorer_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (Directory.Exists(@"C:\Users\Public\Documents\Contoso\Contoso Setup Console\Named Configurations\"))
+            if (Directory.Exists(Config.namedConfigDir))
             {
-                System.Diagnostics.Process.Start(@"C:\Users\Public\Documents\Contoso\Contoso Setup Console\Named Configurations\");
+                System.Diagnostics.Process.Start(Config.namedConfigDir);
             }
         }
 

@@ -2,14 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using SellaVio.DataObjects;
+using static SellaVio.DataObjects;
 
 namespace PriteNix.Layouts
 {
-    public delegate void ADFRuleChecked(object sender);
-    public delegate void ADFRuleUnchecked(object sender);
-    public delegate void SelectEditADFRule(string value);
-
     /// <summary>
     /// Interaction logic for ADFRuleListItem.xaml
     /// </summary>

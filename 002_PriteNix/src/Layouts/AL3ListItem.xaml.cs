@@ -2,14 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using SellaVio.DataObjects;
+using static SellaVio.DataObjects;
 
 namespace PriteNix.Layouts
 {
-    public delegate void AL3Checked(object sender);
-    public delegate void AL3Unchecked(object sender);
-    public delegate void SelectEditAL3(string value);
-
     /// <summary>
     /// Interaction logic for AL3ListItem.xaml
     /// </summary>

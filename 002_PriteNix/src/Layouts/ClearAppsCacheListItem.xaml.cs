@@ -1,4 +1,4 @@
-using SellaVio.DataObjects;
+using static SellaVio.DataObjects;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -7,9 +7,6 @@ using System.Windows.Media.Effects;
 
 namespace PriteNix.Layouts
 {
-    public delegate void PadZeroChanged(string message);
-    public delegate void PadZeroCanceled();
-
     /// <summary>
     /// Interaction logic for PadZeroSelector.xaml
     /// </summary>

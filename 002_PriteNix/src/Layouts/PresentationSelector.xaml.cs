@@ -11,8 +11,6 @@ using System.Windows.Media.Effects;
 
 namespace PriteNix.Layouts
 {
-    public delegate void PresentationValueSelected(string message);
-
     /// <summary>
     /// Interaction logic for PresentationSelector.xaml
     /// </summary>

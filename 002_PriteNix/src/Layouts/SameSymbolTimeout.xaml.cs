@@ -9,9 +9,6 @@ using System.Windows.Media.Effects;
 
 namespace PriteNix.Layouts
 {
-    public delegate void SameSymbolTimeoutChanged(string message);
-    public delegate void SameSymbolTimeoutCanceled();
-
     /// <summary>
     /// Interaction logic for SameSymbolTimeout.xaml
     /// </summary>
