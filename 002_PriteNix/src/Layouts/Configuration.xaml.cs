@@ -3,6 +3,7 @@ using PriteNix.App_Code;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -71,7 +72,7 @@ namespace PriteNix.Layouts
 
             _workingConfigName = configName;
             _simplifiedName = simplifiedName;
-            PriteNix.App_Code.Config.currentlySavedConfig = JsonConvert.DeserializeObject<NamedConfiguration>(BarcodeHelper.GetJsonString(configName));
+            PriteNix.App_Code.Config.currentlySavedConfig = JsonConvert.DeserializeObject<NamedConfiguration>(File.ReadAllText(Config.namedConfigDir + configName + ".json"));
             tbx_ConfigName.Text = configName;
 
             UnregisterAllRows(simplifiedName);
