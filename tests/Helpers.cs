@@ -26,6 +26,27 @@ namespace Tests
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name);
         }
+
+        /// <summary>
+        /// Data/server.cer as a PEM file behind some megabytes of comment lines. The server loads
+        /// its certificate for each connection and then answers at once with what has arrived, the
+        /// default configuration when nothing has; the slow load lets a request sent right after
+        /// connecting arrive first.
+        /// </summary>
+        public static string SlowCertificate(string dir)
+        {
+            string path = dir + "slow server.pem";
+            StringBuilder pem = new StringBuilder();
+            for (int i = 0; i < 200000; i++)
+            {
+                pem.Append("# padding that slows the certificate load\n");
+            }
+            pem.Append("-----BEGIN CERTIFICATE-----\n");
+            pem.Append(Convert.ToBase64String(File.ReadAllBytes(DataFile("server.cer")), Base64FormattingOptions.InsertLineBreaks));
+            pem.Append("\n-----END CERTIFICATE-----\n");
+            File.WriteAllText(path, pem.ToString());
+            return path;
+        }
     }
 
     public static class Client

@@ -10,6 +10,7 @@ namespace Tests
     {
         private readonly string _dir;
         private readonly Launcher _launcher = new Launcher();
+        private readonly string _certificate;
 
         public ValtaDexTests()
         {
@@ -25,11 +26,13 @@ namespace Tests
             File.WriteAllText(Program.namedConfigDir + "Bee.json", "{\"Name\":\"Bee\",\"IsDefault\":false}");
             File.WriteAllText(Program.filesDir + "scanner.apk", "apk bytes\n");
             File.WriteAllText(Program.filesDir + "keys.json", "{\"keys\":1}");
+            _certificate = TempFolder.SlowCertificate(_dir);
         }
 
         public void Dispose()
         {
             _launcher.Stop();
+            File.Delete(_certificate);
         }
 
         private void WriteSettings(string ip, int port, string certPath)
@@ -41,7 +44,7 @@ namespace Tests
         [Fact]
         public void ServesTheDefaultAndNamedConfigurations()
         {
-            WriteSettings("127.0.0.1", 19861, TempFolder.DataFile("server.cer"));
+            WriteSettings("127.0.0.1", 19861, _certificate);
             _launcher.Start();
 
             Assert.Equal("{\"Name\":\"Main\",\"IsDefault\":true}", Client.Ask(19861, null));
@@ -53,7 +56,7 @@ namespace Tests
         [Fact]
         public void ServesFilesFromTheFilesFolder()
         {
-            WriteSettings("127.0.0.1", 19862, TempFolder.DataFile("server.cer"));
+            WriteSettings("127.0.0.1", 19862, _certificate);
             _launcher.Start();
 
             Assert.Equal("apk bytes\n", Client.Ask(19862, "\"AC1\":\"scanner.apk;P:android\""));
@@ -76,11 +79,11 @@ namespace Tests
         [Fact]
         public void SessionChangeRestartsWithTheSettingsReread()
         {
-            WriteSettings("127.0.0.1", 19864, TempFolder.DataFile("server.cer"));
+            WriteSettings("127.0.0.1", 19864, _certificate);
             _launcher.Start();
             Assert.True(Client.IsListening(19864));
 
-            WriteSettings("127.0.0.1", 19865, TempFolder.DataFile("server.cer"));
+            WriteSettings("127.0.0.1", 19865, _certificate);
             _launcher.SessionChanged(null);
 
             Assert.False(Client.IsListening(19864));
