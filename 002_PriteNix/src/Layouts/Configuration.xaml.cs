@@ -616,6 +616,12 @@ namespace PriteNix.Layouts
         private void BuildListRows()
         {
             NamedConfiguration config = WorkingConfig();
+            // Rows whose names were already unregistered by MainWindow are no longer tracked, so
+            // the panels are emptied here as well.
+            foreach (Panel panel in new Panel[] { stack_Networks, stack_AL3, stack_ADFRules, stack_LaunchApps, stack_ClearAppsData, stack_ClearAppsCache, stack_FD1 })
+            {
+                panel.Children.Clear();
+            }
 
             foreach (WIFI network in config.Networks ?? new List<WIFI>())
             {
