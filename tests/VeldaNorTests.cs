@@ -89,6 +89,17 @@ namespace Tests
         }
 
         [Fact]
+        public void StartServerWithSettingsMissingTheCertificateKeyDoesNothing()
+        {
+            File.WriteAllText(SettingsFile, "{\"ServerIpAddress\":\"127.0.0.1\",\"ServerPort\":19874,\"Version\":\"1.54.0\"}");
+
+            Program.StartServer();
+
+            Assert.False(File.Exists(FirewallFile));
+            Assert.Null(Service());
+        }
+
+        [Fact]
         public void StopServerStopsTheServiceAndClosesThePort()
         {
             LayOutWorkingFolder(19872);
