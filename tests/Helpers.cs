@@ -52,25 +52,10 @@ namespace Tests
     public static class Client
     {
         /// <summary>
-        /// Sends the request and reads the answer. The server looks for the request as soon as it
-        /// accepts the connection and answers with the default configuration when nothing has come
-        /// yet, so an answer of the default to another request is asked again, a few times.
-        /// </summary>
-        public static string Ask(int port, string request)
-        {
-            string answer = AskOnce(port, request);
-            for (int i = 0; i < 5 && request != null && !request.Contains("[Default]") && answer.Contains("\"IsDefault\":true"); i++)
-            {
-                answer = AskOnce(port, request);
-            }
-            return answer;
-        }
-
-        /// <summary>
         /// Connects, sends the request (if any) and reads the answer: until the server closes the
         /// connection, the answer ends in } or a new line, or nothing comes for three seconds.
         /// </summary>
-        private static string AskOnce(int port, string request)
+        public static string Ask(int port, string request)
         {
             using (TcpClient client = new TcpClient("127.0.0.1", port))
             {

@@ -65,17 +65,12 @@ namespace PriteNix.Layouts
         /// </summary>
         public void LoadNamedConfiguration(string configName, string previousPage, string simplifiedName)
         {
-            if (_workingConfigName != "" && _workingConfigName != configName)
-            {
-                UnregisterAllRows(_simplifiedName);
-            }
-
+            UnregisterAllRows(_simplifiedName);
             _workingConfigName = configName;
             _simplifiedName = simplifiedName;
             PriteNix.App_Code.Config.currentlySavedConfig = JsonConvert.DeserializeObject<NamedConfiguration>(File.ReadAllText(Config.namedConfigDir + configName + ".json"));
             tbx_ConfigName.Text = configName;
 
-            UnregisterAllRows(simplifiedName);
             BuildSettingRows();
             BuildListRows();
             ReloadBarcodes();
