@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Threading;
 using ZXing;
 using ZXing.Common;
 using static SellaVio.DataObjects;
@@ -45,7 +46,7 @@ namespace PriteNix.Layouts
         private Dictionary<string, List<FrameworkElement>> _registeredRows = new Dictionary<string, List<FrameworkElement>>();
 
         private static readonly List<string> _sleepValues = new List<string> { "15 seconds", "30 seconds", "1 minute", "2 minutes", "5 minutes", "10 minutes", "30 minutes", "1 hour", "4 hours", "Never" };
-        private static readonly List<string> _zoomValues = new List<string> { "25%", "33%", "50%", "67%", "75%", "80%", "90%", "100%", "110%", "125%", "150%", "175%", "200%", "250%", "300%", "400%", "500%" };
+        private static readonly List<string> _zoomValues = new List<string> { "25%", "33%", "50%", "67%", "75%", "80%", "90%", "100%", "110%", "125%", "150%", "175%", "200%", "250%", "300%", "400%", "500%", "Custom" };
         private static readonly List<string> _illuminationValues = new List<string> { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", "10" };
         private static readonly List<string> _presentationValues = new List<string> { "0", "1", "2" };
 
@@ -60,15 +61,13 @@ namespace PriteNix.Layouts
 
         /// <summary>
         /// Shows the configuration's settings, lists and barcodes. The previous configuration's
-        /// rows are removed first; the saved copy that CheckIfConfigIsSaved compares with is read
-        /// from the configuration's file.
+        /// rows are removed first.
         /// </summary>
         public void LoadNamedConfiguration(string configName, string previousPage, string simplifiedName)
         {
             UnregisterAllRows(_simplifiedName);
             _workingConfigName = configName;
             _simplifiedName = simplifiedName;
-            PriteNix.App_Code.Config.currentlySavedConfig = JsonConvert.DeserializeObject<NamedConfiguration>(File.ReadAllText(Config.namedConfigDir + configName + ".json"));
             tbx_ConfigName.Text = configName;
 
             BuildSettingRows();
@@ -87,7 +86,7 @@ namespace PriteNix.Layouts
         }
 
         /// <summary>
-        /// Compares the working configuration with the copy read when it was loaded or last saved.
+        /// Compares the working configuration with its saved file, as SaveNamedConfiguration writes it.
         /// </summary>
         public bool CheckIfConfigIsSaved()
         {
@@ -96,14 +95,14 @@ namespace PriteNix.Layouts
             {
                 return true;
             }
-            return JsonConvert.SerializeObject(config) == JsonConvert.SerializeObject(PriteNix.App_Code.Config.currentlySavedConfig);
+            NamedConfiguration saved = JsonConvert.DeserializeObject<NamedConfiguration>(File.ReadAllText(Config.namedConfigDir + _workingConfigName + ".json"));
+            return JsonConvert.SerializeObject(config) == JsonConvert.SerializeObject(saved);
         }
 
         public void SaveCurrentConfig()
         {
             if (Config.SaveNamedConfiguration(_workingConfigName))
             {
-                PriteNix.App_Code.Config.currentlySavedConfig = JsonConvert.DeserializeObject<NamedConfiguration>(JsonConvert.SerializeObject(WorkingConfig()));
                 tbx_ConfigName.Text = _workingConfigName;
                 ReloadBarcodes();
             }
@@ -116,6 +115,7 @@ namespace PriteNix.Layouts
         /// <summary>
         /// Draws the server and manual barcodes, one- and two-dimensional, of the working
         /// configuration as it stands, saved or not. The server codes carry the server address.
+        /// They are drawn at a lower priority than rendering, so the progress window is shown first.
         /// </summary>
         public void ReloadBarcodes()
         {
@@ -127,23 +127,26 @@ namespace PriteNix.Layouts
 
             ProgressBar progress = new ProgressBar("Drawing barcodes", System.Drawing.SystemIcons.Information);
             progress.Show();
-            try
+            Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
             {
-                stack_Barcodes.Children.Clear();
-                string rawJson = JsonConvert.SerializeObject(config);
-                AddBarcodes("Server", new List<string> { BarcodeHelper.GetServerBarcodeString(config) }, BarcodeFormat.QR_CODE);
-                AddBarcodes("Server (one-dimensional)", BarcodeHelper.GetOneDServerBarcodeString(config), BarcodeFormat.CODE_128);
-                AddBarcodes("Manual", new List<string> { BarcodeHelper.ConfigureJsonData(rawJson) }, BarcodeFormat.QR_CODE);
-                AddBarcodes("Manual (one-dimensional)", BarcodeHelper.ConfigureOneDimBarcodeList(rawJson), BarcodeFormat.CODE_128);
-            }
-            catch (Exception ex)
-            {
-                Config.LogException(ex);
-            }
-            finally
-            {
-                progress.Close();
-            }
+                try
+                {
+                    stack_Barcodes.Children.Clear();
+                    string rawJson = JsonConvert.SerializeObject(config);
+                    AddBarcodes("Server", new List<string> { BarcodeHelper.GetServerBarcodeString(config) }, BarcodeFormat.QR_CODE);
+                    AddBarcodes("Server (one-dimensional)", BarcodeHelper.GetOneDServerBarcodeString(config), BarcodeFormat.CODE_128);
+                    AddBarcodes("Manual", new List<string> { BarcodeHelper.ConfigureJsonData(rawJson) }, BarcodeFormat.QR_CODE);
+                    AddBarcodes("Manual (one-dimensional)", BarcodeHelper.ConfigureOneDimBarcodeList(rawJson), BarcodeFormat.CODE_128);
+                }
+                catch (Exception ex)
+                {
+                    Config.LogException(ex);
+                }
+                finally
+                {
+                    progress.Close();
+                }
+            }));
         }
 
         /// <summary>
@@ -506,6 +509,7 @@ namespace PriteNix.Layouts
         {
             int current = Convert.ToInt32(GetGenericValue("AL5"));
             InitialZoomSelector editor = new InitialZoomSelector("AppLync Initial Zoom", _zoomValues, Config.ConvertZoomToContent(current));
+            editor.SetSelected(current);
             editor.OnValueSelected += value => SelectorClosed("AL5", current, value);
             ShowEditor(editor, false);
         }
@@ -752,7 +756,17 @@ namespace PriteNix.Layouts
                             : new EncodingOptions() { Width = BarcodeHelper.GetBarcodeWidth(content), Height = 80, Margin = 10 }
                     };
                     WriteableBitmap bitmap = writer.Write(content);
-                    stack_Barcodes.Children.Add(new Image() { Source = bitmap, Stretch = Stretch.Uniform, MaxWidth = 388, Margin = new Thickness(0, 0, 0, 8), ToolTip = content });
+                    if (format == BarcodeFormat.QR_CODE)
+                    {
+                        stack_Barcodes.Children.Add(new Image() { Source = bitmap, Stretch = Stretch.Uniform, MaxWidth = 388, Margin = new Thickness(0, 0, 0, 8), ToolTip = content });
+                    }
+                    else
+                    {
+                        // One-dimensional codes keep their drawn width, so the bars stay wide enough to
+                        // scan from the screen; a code wider than the page scrolls sideways.
+                        Image image = new Image() { Source = bitmap, Stretch = Stretch.None, HorizontalAlignment = HorizontalAlignment.Left, ToolTip = content };
+                        stack_Barcodes.Children.Add(new ScrollViewer() { Content = image, HorizontalScrollBarVisibility = ScrollBarVisibility.Auto, VerticalScrollBarVisibility = ScrollBarVisibility.Disabled, Margin = new Thickness(0, 0, 0, 8) });
+                    }
                 }
                 catch (Exception ex)
                 {
