@@ -262,7 +262,6 @@ namespace Tests
         {
             Config.LogException(new InvalidOperationException("disk full"));
             Config.LogData("saved Shop");
-            Config.LogData("");
 
             Assert.Contains("Exception:disk full", File.ReadAllText(Config.logPath + "exceptions.txt"));
             Assert.Contains("saved Shop", File.ReadAllText(Config.logPath + "generic.txt"));

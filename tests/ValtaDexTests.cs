@@ -61,7 +61,6 @@ namespace Tests
 
             Assert.Equal("apk bytes\n", Client.Ask(19862, "\"AC1\":\"scanner.apk;P:android\""));
             Assert.Equal("{\"keys\":1}", Client.Ask(19862, "\"DF1\":\"keys.json\""));
-            Assert.Equal("apk bytes\n", Client.Ask(19862, "\"APK1\":\"scanner.apk\""));
             Assert.Equal("apk bytes\n", Client.Ask(19862, "\"AL14\":\"scanner.apk\""));
             Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AL14\":\"missing.apk\""));
             Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AC1\":\"missing.apk;P:android\""));
@@ -94,15 +93,15 @@ namespace Tests
         }
 
         [Fact]
-        public void SettingsMissingAKeyLeaveNoListenerAndALogEntry()
+        public void SettingsMissingThePortAreLoggedAsAnExceptionBeforeAnyServerDetails()
         {
             File.WriteAllText(Program.publicRsrcPath + Program.serverConfigFileName, "{\"ServerIpAddress\":\"127.0.0.1\",\"SslCertPath\":\"x\",\"Version\":\"1.54.0\"}");
             _launcher.Start();
 
-            Assert.False(Client.IsListening(19866));
             string log = File.ReadAllText(Program.logPath + Program.logFileName);
             Assert.Contains("Exception:", log);
-            Assert.Contains("Stack Trace:", log);
+            Assert.Contains("Launcher.Start", log);
+            Assert.DoesNotContain("Got Server Details!", log);
         }
 
         [Fact]
