@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.ServiceProcess;
+using System.Threading.Tasks;
 using VeldaNor;
 using Xunit;
 
@@ -97,6 +98,17 @@ namespace Tests
 
             Assert.False(File.Exists(FirewallFile));
             Assert.Null(Service());
+        }
+
+        [Fact]
+        public void StartServerGivesUpOnAServiceThatStopsDuringStartup()
+        {
+            LayOutWorkingFolder(19875);
+            Directory.CreateDirectory(StandInsDir + "services");
+            File.WriteAllLines(StandInsDir + "services" + Path.DirectorySeparatorChar + "ValtaDex.service", new[] { "VALBERIO Setup Console Server", StandInsDir + "no such server.exe" });
+
+            Assert.True(Task.Run(() => Program.StartServer()).Wait(60000));
+            Assert.Equal(ServiceControllerStatus.Stopped, Service().Status);
         }
 
         [Fact]

@@ -90,9 +90,10 @@ namespace VeldaNor
                     {
                         //Start the service, if the service is already running, ignore.
                         sc.Start();
-                        // With no timeout, this waits forever if the service never reaches
-                        // Running.
-                        sc.WaitForStatus(ServiceControllerStatus.Running);
+                        // A service that does not reach Running within 30 seconds (one that
+                        // stops again during startup) ends the wait with a timeout, and the catch
+                        // below skips the rest.
+                        sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                         // Gives the service time to finish starting after it reports Running,
                         // before setup continues.
                         System.Threading.Thread.Sleep(2000);
@@ -149,7 +150,7 @@ namespace VeldaNor
                     {
                         //Start the service, if the service is already running, ignore.
                         sc.Start();
-                        sc.WaitForStatus(ServiceControllerStatus.Running);
+                        sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                         System.Threading.Thread.Sleep(2000);
                     }
                 }

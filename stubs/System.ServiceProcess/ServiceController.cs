@@ -3,8 +3,9 @@
 // Installed services are plain files in one folder (VALBERIO_SERVICES_DIR, else
 // "VALBERIO services" under the temp folder): <ServiceName>.service holds the display name on its
 // first line and the service's exe on its second; <ServiceName>.pid holds the process id while the
-// service runs. Start launches the exe with mono in the background, in the caller's working folder;
-// Stop ends that process; Status is Running only while it lives.
+// service runs, and the host writes <ServiceName>.started once the service has started. Start
+// launches the exe with mono in the background, in the caller's working folder; Stop ends that
+// process; Status is StartPending while it lives before that mark, Running while it lives after.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -21,12 +22,20 @@ namespace System.ServiceProcess
         ContinuePending = 5
     }
 
+    public class TimeoutException : SystemException
+    {
+        public TimeoutException(string message) : base(message)
+        {
+        }
+    }
+
     public class ServiceController
     {
         internal static string ServicesDir = Environment.GetEnvironmentVariable("VALBERIO_SERVICES_DIR") ?? Path.Combine(Path.GetTempPath(), "VALBERIO services");
 
         private readonly string _serviceFile;
         private readonly string _pidFile;
+        private readonly string _startedFile;
         private readonly string _exePath;
 
         private ServiceController(string serviceFile)
@@ -34,6 +43,7 @@ namespace System.ServiceProcess
             string[] lines = File.ReadAllLines(serviceFile);
             _serviceFile = serviceFile;
             _pidFile = Path.ChangeExtension(serviceFile, ".pid");
+            _startedFile = Path.ChangeExtension(serviceFile, ".started");
             DisplayName = lines[0];
             _exePath = lines[1];
         }
@@ -44,7 +54,11 @@ namespace System.ServiceProcess
         {
             get
             {
-                return RunningProcess() != null ? ServiceControllerStatus.Running : ServiceControllerStatus.Stopped;
+                if (RunningProcess() == null)
+                {
+                    return ServiceControllerStatus.Stopped;
+                }
+                return File.Exists(_startedFile) ? ServiceControllerStatus.Running : ServiceControllerStatus.StartPending;
             }
         }
 
@@ -71,6 +85,7 @@ namespace System.ServiceProcess
             {
                 throw new InvalidOperationException("Service " + DisplayName + " is already running.");
             }
+            File.Delete(_startedFile);
             // sh replaces itself with mono, so the process id is the service's own; its output goes
             // nowhere, as a service's does.
             ProcessStartInfo info = new ProcessStartInfo("/bin/sh", "-c 'exec mono \"$0\" </dev/null >/dev/null 2>&1' '" + _exePath.Replace("'", "'\\''") + "'");
@@ -92,12 +107,26 @@ namespace System.ServiceProcess
             p.Kill();
             p.WaitForExit();
             File.Delete(_pidFile);
+            File.Delete(_startedFile);
         }
 
         public void WaitForStatus(ServiceControllerStatus desiredStatus)
         {
             while (Status != desiredStatus)
             {
+                Thread.Sleep(100);
+            }
+        }
+
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
+        {
+            DateTime end = DateTime.Now + timeout;
+            while (Status != desiredStatus)
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("Time out has expired and the operation has not been completed.");
+                }
                 Thread.Sleep(100);
             }
         }

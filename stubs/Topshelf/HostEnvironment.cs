@@ -21,6 +21,17 @@ namespace Topshelf.Runtime
             File.Delete(ServiceFile(host));
         }
 
+        /// <summary>
+        /// Marks an installed service as started, as a service reports Running once it has started.
+        /// </summary>
+        public static void Started(HostConfigurator host)
+        {
+            if (File.Exists(ServiceFile(host)))
+            {
+                File.WriteAllText(Path.ChangeExtension(ServiceFile(host), ".started"), "");
+            }
+        }
+
         public static void Start(HostConfigurator host)
         {
             ServiceController sc = Find(host);

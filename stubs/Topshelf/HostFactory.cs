@@ -28,6 +28,7 @@ namespace Topshelf
                         stopRequested.Set();
                     };
                     host.StartService();
+                    HostEnvironment.Started(host);
                     stopRequested.WaitOne();
                     host.StopService();
                     break;
