@@ -27,39 +27,21 @@ namespace Tests
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name);
         }
 
-        /// <summary>
-        /// Data/server.cer as a PEM file behind some megabytes of comment lines. The server loads
-        /// its certificate for each connection and then answers at once with what has arrived, the
-        /// default configuration when nothing has; the slow load lets a request sent right after
-        /// connecting arrive first.
-        /// </summary>
-        public static string SlowCertificate(string dir)
-        {
-            string path = dir + "slow server.pem";
-            StringBuilder pem = new StringBuilder();
-            for (int i = 0; i < 200000; i++)
-            {
-                pem.Append("# padding that slows the certificate load\n");
-            }
-            pem.Append("-----BEGIN CERTIFICATE-----\n");
-            pem.Append(Convert.ToBase64String(File.ReadAllBytes(DataFile("server.cer")), Base64FormattingOptions.InsertLineBreaks));
-            pem.Append("\n-----END CERTIFICATE-----\n");
-            File.WriteAllText(path, pem.ToString());
-            return path;
-        }
     }
 
     public static class Client
     {
         /// <summary>
-        /// Connects, sends the request (if any) and reads the answer: until the server closes the
-        /// connection, the answer ends in } or a new line, or nothing comes for three seconds.
+        /// Connects, sends the request (if any, after the delay) and reads the answer: until the
+        /// server closes the connection, the answer ends in } or a new line, or nothing comes for
+        /// three seconds.
         /// </summary>
-        public static string Ask(int port, string request)
+        public static string Ask(int port, string request, int delay = 0)
         {
             using (TcpClient client = new TcpClient("127.0.0.1", port))
             {
                 NetworkStream stream = client.GetStream();
+                Thread.Sleep(delay);
                 if (request != null)
                 {
                     byte[] bytes = Encoding.ASCII.GetBytes(request);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using ValtaDex;
 using Xunit;
 
@@ -26,13 +28,12 @@ namespace Tests
             File.WriteAllText(Program.namedConfigDir + "Bee.json", "{\"Name\":\"Bee\",\"IsDefault\":false}");
             File.WriteAllText(Program.filesDir + "scanner.apk", "apk bytes\n");
             File.WriteAllText(Program.filesDir + "keys.json", "{\"keys\":1}");
-            _certificate = TempFolder.SlowCertificate(_dir);
+            _certificate = TempFolder.DataFile("server.cer");
         }
 
         public void Dispose()
         {
             _launcher.Stop();
-            File.Delete(_certificate);
         }
 
         private void WriteSettings(string ip, int port, string certPath)
@@ -50,7 +51,8 @@ namespace Tests
             Assert.Equal("{\"Name\":\"Main\",\"IsDefault\":true}", Client.Ask(19861, null));
             Assert.Equal("{\"Name\":\"Main\",\"IsDefault\":true}", Client.Ask(19861, "\"GS0\":\"[Default]\""));
             Assert.Equal("{\"Name\":\"Bee\",\"IsDefault\":false}", Client.Ask(19861, "\"GS0\":\"127.0.0.1::Bee\""));
-            Assert.Equal("{\"ER0\":\"No matching configuration name was found.\"}", Client.Ask(19861, "\"GS0\":\"127.0.0.1::Nope\""));
+            Assert.Equal("{\"Name\":\"Bee\",\"IsDefault\":false}", Client.Ask(19861, "\"GS0\":\"127.0.0.1::Bee\"", 300));
+            Assert.Equal("{\"ER0\":\"No matching configuration name was found.\"}", Client.Ask(19861, "\"GS0\":\"127.0.0.1::ee\""));
         }
 
         [Fact]
@@ -64,6 +66,12 @@ namespace Tests
             Assert.Equal("apk bytes\n", Client.Ask(19862, "\"AL14\":\"scanner.apk\""));
             Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AL14\":\"missing.apk\""));
             Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AC1\":\"missing.apk;P:android\""));
+
+            // A file that cannot be read ends that connection only, and is logged.
+            System.Diagnostics.Process.Start("ln", "-s " + _dir + "gone.apk " + Program.filesDir + "gone.apk").WaitForExit();
+            Assert.Equal("", Client.Ask(19862, "\"AL14\":\"gone.apk\""));
+            Assert.Contains("gone.apk", File.ReadAllText(Program.logPath + Program.logFileName));
+            Assert.Equal("{\"keys\":1}", Client.Ask(19862, "\"DF1\":\"keys.json\""));
         }
 
         [Fact]
@@ -73,6 +81,22 @@ namespace Tests
             _launcher.Start();
 
             Assert.Equal("\"GS0\":\"[Default]\"\n", Client.Ask(19863, "\"GS0\":\"[Default]\"\n"));
+        }
+
+        [Fact]
+        public void EchoEndsWhenTheClientCloses()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 19866);
+            server.Start();
+            TcpClient client = new TcpClient("127.0.0.1", 19866);
+            TCPSocketListener listener = new TCPSocketListener(server.AcceptSocket(), _dir + "no such certificate.cer");
+            server.Stop();
+            listener.StartSocketListener();
+
+            client.Close();
+
+            Client.WaitUntil(listener.IsMarkedForDeletion);
+            Assert.True(listener.IsMarkedForDeletion());
         }
 
         [Fact]
@@ -110,6 +134,7 @@ namespace Tests
             Assert.Equal("\"SV0\":\"3\"", TCPSocketListener.GetSimpleTask("{\"SettingName\":\"SV0\",\"Value\":3,\"IncludeInOutput\":true}"));
             Assert.Equal("\"HA0\":1", TCPSocketListener.GetSimpleTask("{\"SettingName\":\"HA0\",\"Value\":true}"));
             Assert.Equal("", TCPSocketListener.GetSimpleTask("{\"SettingName\":\"PR0\",\"Value\":\"x\",\"IncludeInOutput\":false}"));
+            Assert.Equal("\"PR0\":\"a\\:b\\:c\"", TCPSocketListener.GetSimpleTask("{\"SettingName\":\"PR0\",\"Value\":\"a:b:c\"}"));
 
             Assert.Equal("\"BS0\":\"ZM:2;SY1:12.4;SY0:7\"", TCPSocketListener.GetScannerSettingsTask(
                 "[{\"SettingName\":\"SY12\",\"Value\":\"true\"},{\"SettingName\":\"ZM\",\"Value\":\"2\"},{\"SettingName\":\"SY4\",\"Value\":\"True\"},{\"SettingName\":\"SY7\",\"Value\":\"false\"},{\"SettingName\":\"BA\",\"Value\":\"true\"}]"));
@@ -119,6 +144,10 @@ namespace Tests
                 "{\"Type\":\"0\",\"NetworkSecurity\":\"0\",\"SSID\":\"Setup\",\"Password\":\"\",\"IpSettings\":\"0\",\"Proxy\":\"2\",\"PacUrl\":\"http://pac\",\"IncludeInOutput\":\"true\",\"IsConfigurationNetwork\":\"true\",\"IsPersistent\":\"false\"}," +
                 "{\"Type\":\"0\",\"NetworkSecurity\":\"1\",\"SSID\":\"Skip\",\"Password\":\"x\",\"IncludeInOutput\":\"false\"}]");
             Assert.Equal(new List<string> { "\"WIFI\":\"T:Open;S:Setup;PU:http://pac\"", "\"WIFI\":\"T:WPA;S:Shop;P:p\\;w\"" }, networks);
+
+            string enterprise = "[{\"Type\":\"2\",\"NetworkSecurity\":\"3\",\"SSID\":\"Corp\",\"Password\":\"p\",\"NetworkEapMethod\":\"1\",\"Phase2Method\":\"0\",\"CaCertificate\":\"http://certs/ca/root.cer\",\"Identity\":\"me\",\"Domain\":\"\",\"AnonymousIdentity\":\"\",\"IncludeInOutput\":\"true\",\"IsConfigurationNetwork\":\"false\",\"IsPersistent\":\"false\"}]";
+            Assert.StartsWith("\"W3\":\"U:http://certs/ca/root.cer;N:root.cer;S:Corp;", TCPSocketListener.GetNetworksTask(enterprise)[0]);
+            Assert.StartsWith("\"W3\":\"U:http://certs/ca/root.cer;N:root.cer;S:Corp;", TCPSocketListener.GetServerNetworksTask(enterprise)[0]);
 
             Assert.Equal(new List<string> { "\"LCK3\":\"N:Cam;L:true\"" }, TCPSocketListener.GetLCK3Task("[{\"AppName\":\"Cam\",\"AutoLaunch\":\"True\",\"IncludeInOutput\":true},{\"AppName\":\"No\",\"AutoLaunch\":\"True\",\"IncludeInOutput\":false}]"));
             Assert.Equal("\"DA0\":\"N:app;A:1\"", TCPSocketListener.GetDA0Task("{\"AppName\":\"app\",\"Enable\":true,\"IncludeInOutput\":true}"));

@@ -2,6 +2,7 @@ using System;
 using System.Net.Sockets;
 using Topshelf;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using System.Text;
 
@@ -39,7 +40,8 @@ namespace ValtaDex
                 }
                 else
                 {
-                    result = settingName + ":\"" + settingValue+ "\"";
+                    // A string value already carries its JSON quotes; any other is quoted here.
+                    result = settingName + ":" + (settingValue.StartsWith("\"") ? settingValue : "\"" + settingValue + "\"");
                 }
                 return result;
 
@@ -53,12 +55,12 @@ namespace ValtaDex
         private static string AddEscapeCharsSimple(string name)
         {
             string result = name;
-            foreach (char c in name)
+            // Each distinct character is replaced once, since Replace acts on every occurrence
+            // in the current result.
+            foreach (char c in name.Distinct())
             {
                 if (IsSpecialCharSimple(c))
                 {
-                    // Replace acts on every occurrence in the current result, not only at this
-                    // position.
                     result = result.Replace(c.ToString(), "\\" + c.ToString());
 
                 }

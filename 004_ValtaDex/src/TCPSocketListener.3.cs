@@ -69,7 +69,7 @@ namespace ValtaDex
                 {
                     enabled = "0";
                 }
-                // Unlike the LCK3 and BT names, AppName is not passed through AddEscapeChars here.
+                appName = AddEscapeChars(appName);
                 sbDA0.Append("N:" + appName + ";A:" + (enabled) + "\"");
                 return sbDA0.ToString();
             }
@@ -92,9 +92,8 @@ namespace ValtaDex
 
                 if (includeInOutput == "true" || includeInOutput == "True")
                 {
-                    // A missing PIN arrives as a null string and fails both checks, so it takes
-                    // the branch that writes ";P:" with nothing after it.
-                    if (devicePIN == "" || devicePIN == "null")
+                    // A missing PIN arrives as a null string; it is left out like an empty one.
+                    if (string.IsNullOrEmpty(devicePIN) || devicePIN == "null")
                     {
                         sbBT.Append("M:" + macAddress + ";N:" + devicename + "\"");
                     }

@@ -265,7 +265,7 @@ namespace ValtaDex
 							if (tempCaCertificate.Contains("http:") || tempCaCertificate.Contains("https:"))
 							{
 								var url = tempCaCertificate;
-								int index = url.LastIndexOf("//");
+								int index = url.LastIndexOf("/");
 								string filename = url.Substring(index + 1);
 
 								tempList.Append($"U:{tempCaCertificate};N:{filename};S:{tempSSID};P:{tempPassword};EM:{tempNetworkEapMethod};ID:{tempIdentity};P2:{tempPhase2Method}");
@@ -304,11 +304,11 @@ namespace ValtaDex
 							if (tempCaCertificate.Contains("http:") || tempCaCertificate.Contains("https:"))
 							{
 								var url = tempCaCertificate;
-								int index = url.LastIndexOf("//");
+								int index = url.LastIndexOf("/");
 								string filename = url.Substring(index + 1);
 
 								url = tempUserCertificate;
-								index = url.LastIndexOf("//");
+								index = url.LastIndexOf("/");
 								string filename2 = url.Substring(index + 1);
 
 								// TLS writes two U: and two N: pairs, CA first and user second,
@@ -342,7 +342,7 @@ namespace ValtaDex
 							if (tempCaCertificate.Contains("http:") || tempCaCertificate.Contains("https:"))
 							{
 								var url = tempCaCertificate;
-								int index = url.LastIndexOf("//");
+								int index = url.LastIndexOf("/");
 								string filename = url.Substring(index + 1);
 
 								tempList.Append($"U:{tempCaCertificate};N:{filename};S:{tempSSID};P:{tempPassword};EM:{tempNetworkEapMethod};ID:{tempIdentity};P2:{tempPhase2Method}");

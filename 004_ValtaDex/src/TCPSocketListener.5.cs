@@ -297,7 +297,7 @@ namespace ValtaDex
                             // N: after an empty I: field.
                             if (certificate.Contains("http:") || certificate.Contains("https:"))
                             {
-                                int startIndex = certificate.LastIndexOf("//");
+                                int startIndex = certificate.LastIndexOf("/");
                                 string dispCaCertName = certificate.Substring(startIndex + 1);
 
                                 // Identity is escaped, but the certificate text and the display
@@ -427,10 +427,10 @@ namespace ValtaDex
 
                             if (certificate.Contains("http:") || certificate.Contains("https:"))
                             {
-                                int startIndex = certificate.LastIndexOf("//");
+                                int startIndex = certificate.LastIndexOf("/");
                                 string dispCaCertName = certificate.Substring(startIndex + 1);
 
-                                int startIndex22 = userCert.LastIndexOf("//");
+                                int startIndex22 = userCert.LastIndexOf("/");
                                 string dispUserCertName = userCert.Substring(startIndex22 + 1);
 
                                 // TLS writes no password or P2 field, and it never emits
@@ -546,7 +546,7 @@ namespace ValtaDex
 
                             if (certificate.Contains("http:") || certificate.Contains("https:"))
                             {
-                                int startIndex = certificate.LastIndexOf("//");
+                                int startIndex = certificate.LastIndexOf("/");
                                 string dispCaCertName = certificate.Substring(startIndex + 1);
 
                                 wifi.Append("U:" + certificate + ";N:" + dispCaCertName + ";S:" + ssid + ";P:" + pass + ";EM:" + epType + ";ID:" + id + ";P2:" + dns2);

@@ -79,6 +79,12 @@ namespace ValtaDex
                     {
                         // Read data from the client socket.
                         bytesReceived = _clientSocket.Receive(originalBuffer);
+                        // Nothing received means the client closed the connection.
+                        if (bytesReceived == 0)
+                        {
+                            _stopClient = true;
+                            _markedForDeletion = true;
+                        }
                         string clientMsg = Encoding.ASCII.GetString(originalBuffer, 0, bytesReceived);
                         if (!string.IsNullOrEmpty(clientMsg))
                         {
@@ -92,7 +98,9 @@ namespace ValtaDex
                         {
                             int bytesRead = 0;
 
-                            if (stream.DataAvailable)
+                            // A request sent right after connecting is given up to a second to
+                            // arrive; with none, the default configuration is sent.
+                            if (_clientSocket.Poll(1000000, SelectMode.SelectRead) && stream.DataAvailable)
                             {
                                 do
                                 {
@@ -165,7 +173,7 @@ namespace ValtaDex
 
                                         if (!string.IsNullOrEmpty(requestedCfgValue))
                                         {
-                                            byte[] configToSend = Encoding.ASCII.GetBytes(requestedCfgValue);
+                                            byte[] configToSend = Encoding.UTF8.GetBytes(requestedCfgValue);
                                             stream.Write(configToSend, 0, configToSend.Length);
                                         }
                                         else
@@ -259,7 +267,7 @@ namespace ValtaDex
                         }
                     }
                 }
-                catch (SocketException ex)
+                catch (Exception ex)
                 {
                     _stopClient = true;
                     _markedForDeletion = true;
@@ -304,7 +312,7 @@ namespace ValtaDex
                 {
                     for (int m = 0; m < allFiles.Length; m++)
                     {
-                        if (allFiles[m].EndsWith(requestedCfgFileName))
+                        if (Path.GetFileName(allFiles[m]) == requestedCfgFileName)
                         {
                             requestedCfgValue = File.ReadAllText(allFiles[m]);
                             break;
