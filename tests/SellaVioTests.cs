@@ -72,7 +72,9 @@ namespace Tests
             plain.Remove("Version");
             plain.Remove("LED0");
             plain.Remove("CPW");
+            plain["Networks"] = JArray.Parse("[{\"Type\":1,\"SSID\":\"Old\",\"Password\":\"pw\",\"IncludeInOutput\":true}]");
             File.WriteAllText(Config.namedConfigDir + "Plain.json", plain.ToString(Newtonsoft.Json.Formatting.None));
+            System.Diagnostics.Process.Start("ln", "-s " + _dir + "gone.json \"" + Config.namedConfigDir + "Broken.json\"").WaitForExit();
             string current = File.ReadAllText(Config.namedConfigDir + "Current.json");
 
             Assert.True(Config.Load(Version));
@@ -85,6 +87,8 @@ namespace Tests
                 Assert.Equal("00003F", (string)SavedJson(name)["LED0"]["Value"]);
             }
             Assert.Equal("0000", Crypt.Decrypt((string)Named("Plain").CPW.Value));
+            Assert.Equal(WifiType.WIFI, Named("Plain").Networks[0].Type);
+            Assert.Equal("pw", Crypt.Decrypt(Named("Plain").Networks[0].Password));
             Assert.Equal(current, File.ReadAllText(Config.namedConfigDir + "Current.json"));
         }
 
@@ -230,8 +234,11 @@ namespace Tests
             shop.Downloads = new List<FileDownloads>
             {
                 new FileDownloads { Type = "DF0", URL = "http://files/a.txt", Path = "/sdcard", IncludeInOutput = true },
-                new FileDownloads { Type = "DF0", URL = "http://files/b.txt", IncludeInOutput = false }
+                new FileDownloads { Type = "DF0", URL = "http://files/b.txt", IncludeInOutput = false },
+                new FileDownloads { Type = "DF0", URL = "http://files/c.txt", IncludeInOutput = true }
             };
+            shop.IL = new Generic { SettingName = "IL", Value = "10", IncludeInOutput = true };
+            shop.AW0 = new AirWatchEnrollment { ApkType = "URL", ApkURL = "http://apps/aw.apk", CredentialsType = "", IncludeInOutput = true };
             Config.SaveNamedConfiguration("Shop");
             string password = "\"CPW\":\"" + shop.CPW.Value + "\"";
 
@@ -240,7 +247,7 @@ namespace Tests
 
             Assert.StartsWith("/%@%/{" + password + ",\"WIFI\":\"T:WPA;S:Floor;P:p\\;w", twoDim);
             Assert.EndsWith("}", twoDim);
-            string[] entries = { "\"WIFI\":\"T:WPA;S:Floor;P:p\\;w", "\"SV0\":\"7\"", "\"HA0\":\"Launcher3\"", "\"LED1\":\"1\"", "\"BS0\":\"SE:1;SY1:12;SY0:7\"", "\"BS0\":\"BA:1\"", "\"DF0\":\"http://files/a.txt;P:/sdcard\"", "S:Home" };
+            string[] entries = { "\"WIFI\":\"T:WPA;S:Floor;P:p\\;w", "\"SV0\":\"7\"", "\"HA0\":\"Launcher3\"", "\"LED1\":\"1\"", "\"BS0\":\"SE:1;SY1:12;SY0:7\"", "\"BS0\":\"BA:1\"", "\"DF0\":\"http://files/a.txt;P:/sdcard\"", "\"DF0\":\"http://files/c.txt\"", "\"IL\":\"10\"", "\"AW0\":\"FT:1;U:http://apps/aw.apk\"", "S:Home" };
             foreach (string entry in entries)
             {
                 Assert.Contains(entry, twoDim);
@@ -253,8 +260,32 @@ namespace Tests
             Assert.DoesNotContain("\"SV1\"", twoDim);
             Assert.Equal(entries.Length, oneDim.Count);
 
-            Assert.Empty(BarcodeHelper.GetOneDimManualBarcodesList(new NamedConfiguration { ConfigurationName = "Missing" }));
-            Assert.Equal("", BarcodeHelper.GetTwoDimManualBarcodeString(new NamedConfiguration { ConfigurationName = "Missing" }));
+            Assert.Empty(BarcodeHelper.GetOneDimManualBarcodesList(new NamedConfiguration { ConfigurationName = "hop" }));
+            Assert.Equal("", BarcodeHelper.GetTwoDimManualBarcodeString(new NamedConfiguration { ConfigurationName = "hop" }));
+        }
+
+        [Fact]
+        public void EnterpriseNetworksNameTheirCertificatesAndEscapeIdentities()
+        {
+            Config.CreateNamedConfiguration("Corp", false);
+            NamedConfiguration corp = Named("Corp");
+            corp.Networks = new List<WIFI>
+            {
+                new WIFI { Type = WifiType.W3, NetworkSecurity = NetworkSecurity.EAP, NetworkEapMethod = NetworkEapMethod.TTLS, SSID = "Setup", Password = "p", CaCertificate = "http://certs/ca/root.cer", Identity = "a:b", Domain = "", AnonymousIdentity = "", IsConfigurationNetwork = true, IncludeInOutput = true },
+                new WIFI { Type = WifiType.W3, NetworkSecurity = NetworkSecurity.EAP, NetworkEapMethod = NetworkEapMethod.PEAP, SSID = "Keep", Password = "p", CaCertificate = "https://certs/ca/keep.cer", Identity = "me", Domain = "", AnonymousIdentity = "", IsPersistent = true, IncludeInOutput = true },
+                new WIFI { Type = WifiType.W3, NetworkSecurity = NetworkSecurity.EAP, NetworkEapMethod = NetworkEapMethod.TTLS, SSID = "Floor", Password = "p", CaCertificate = "http://certs/ca/floor.cer", Identity = "c:d", Domain = "", AnonymousIdentity = "", IncludeInOutput = true }
+            };
+            Config.SaveNamedConfiguration("Corp");
+
+            Assert.Contains("U:http://certs/ca/root.cer;N:root.cer;S:Setup;P:p;EM:TTLS;ID:a\\:b;", BarcodeHelper.GetConfigNetworkString("Corp"));
+            Assert.Contains("U:http://certs/ca/floor.cer;N:floor.cer;S:Floor;P:p;EM:TTLS;ID:c\\:d;", BarcodeHelper.GetTwoDimManualBarcodeString(corp));
+            List<string> oneDim = BarcodeHelper.GetOneDimManualBarcodesList(corp);
+            Assert.Contains("U:http://certs/ca/floor.cer;N:floor.cer;S:Floor;P:p;EM:TTLS;ID:c\\:d;", oneDim[0]);
+            Assert.Contains("U:https://certs/ca/keep.cer;N:keep.cer;S:Keep;", oneDim[oneDim.Count - 1]);
+
+            // A PEAP entry without its do-not-validate field counts it as not set.
+            Assert.StartsWith("\"W3\":\"U:http://certs/ca/root.cer;N:root.cer;S:Corp;P:p;EM:PEAP;ID:me;CP:;DV:0;",
+                Assert.Single(BarcodeHelper.GetNetworksTask("[{\"Type\":\"2\",\"NetworkSecurity\":\"3\",\"SSID\":\"Corp\",\"Password\":\"p\",\"NetworkEapMethod\":\"1\",\"CaCertificate\":\"http://certs/ca/root.cer\",\"CertPassword\":\"\",\"Identity\":\"me\",\"Domain\":\"\",\"AnonymousIdentity\":\"\",\"IncludeInOutput\":\"true\",\"IsConfigurationNetwork\":\"false\",\"IsPersistent\":\"false\"}]")));
         }
 
         [Fact]

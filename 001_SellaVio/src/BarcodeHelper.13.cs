@@ -44,11 +44,9 @@ namespace SellaVio
                         StringBuilder cmd = new StringBuilder("\"DF0\":\"");
                         cmd.Append(url);
 
-                        // The check is against the literal text "null" as well as empty. This is
-                        // because a JSON null read through dynamic and cast to string is a real
-                        // null, which passes this test. So a real null path still gets ";P:"
-                        // appended with nothing after it.
-                        if (path != "null" && path != "")
+                        // A JSON null read through dynamic and cast to string is a real null;
+                        // it is left out like the literal text "null" and an empty path.
+                        if (!string.IsNullOrEmpty(path) && path != "null")
                         {
                             cmd.Append(";P:" + path);
                         }
@@ -61,7 +59,7 @@ namespace SellaVio
                         StringBuilder cmd = new StringBuilder("\"APK0\":\"");
                         cmd.Append(url);
 
-                        if (path != "null" && path != "")
+                        if (!string.IsNullOrEmpty(path) && path != "null")
                         {
                             cmd.Append(";P:" + path);
                         }
@@ -85,7 +83,7 @@ namespace SellaVio
                         StringBuilder cmd = new StringBuilder("\"AC0\":\"");
                         cmd.Append(url);
 
-                        if (path != "null" && path != "")
+                        if (!string.IsNullOrEmpty(path) && path != "null")
                         {
                             cmd.Append(";P:" + path);
                         }
@@ -109,7 +107,7 @@ namespace SellaVio
                             cmd.Append(serverIpAdress + ":" + serverPort + "::" + fileName);
                         }
 
-                        if (path != "null" && path != "")
+                        if (!string.IsNullOrEmpty(path) && path != "null")
                         {
                             cmd.Append(";P:" + path);
                         }
@@ -130,7 +128,7 @@ namespace SellaVio
                             cmd.Append(serverIpAdress + ":" + serverPort + "::" + fileName);
                         }
 
-                        if (path != "null" && path != "")
+                        if (!string.IsNullOrEmpty(path) && path != "null")
                         {
                             cmd.Append(";P:" + path);
                         }
@@ -160,7 +158,7 @@ namespace SellaVio
                         }
 
 
-                        if (path != "null" && path != "")
+                        if (!string.IsNullOrEmpty(path) && path != "null")
                         {
                             cmd.Append(";P:" + path);
                         }

@@ -264,9 +264,8 @@ namespace SellaVio
                                     string certPass = WNI.CertPassword;
                                     string doNotValidate = WNI.DoNotValidate;
                                     // Only "true" or "True" map to DV:1. Every other value gives
-                                    // DV:0. The Equals call throws if the field is missing from
-                                    // the JSON, because the value is then null.
-                                    if (doNotValidate.Equals("true") || doNotValidate.Equals("True"))
+                                    // DV:0, a field missing from the JSON included.
+                                    if (doNotValidate == "true" || doNotValidate == "True")
                                     {
                                         doNotValidate = "1";
                                     }
@@ -285,7 +284,7 @@ namespace SellaVio
 
                                     if (certID.Contains("http:") || certID.Contains("https:"))
                                     {
-                                        int urlParse = certID.LastIndexOf(@"//");
+                                        int urlParse = certID.LastIndexOf(@"/");
                                         string ascii = certID.Substring(urlParse + 1);
                                         wifi2.Append("U:" + certID + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }
@@ -376,7 +375,7 @@ namespace SellaVio
                                     string certPass = WNI.CertPassword;
                                     string doNotValidate = WNI.DoNotValidate;
                                     string doNotProvide = WNI.DoNotProvide;
-                                    if (doNotValidate.Equals("true") || doNotValidate.Equals("True"))
+                                    if (doNotValidate == "true" || doNotValidate == "True")
                                     {
                                         doNotValidate = "1";
                                     }
@@ -386,7 +385,7 @@ namespace SellaVio
                                     }
                                     // DP:1 is written only for an exact "true" or "True". The TLS
                                     // line always carries DP:, and it never carries P2 or AID.
-                                    if (doNotProvide.Equals("true") || doNotProvide.Equals("True"))
+                                    if (doNotProvide == "true" || doNotProvide == "True")
                                     {
                                         doNotProvide = "1";
                                     }
@@ -402,12 +401,12 @@ namespace SellaVio
 
                                     if (certID.Contains("http:") || certID.Contains("https:"))
                                     {
-                                        int urlParse = certID.LastIndexOf(@"//");
+                                        int urlParse = certID.LastIndexOf(@"/");
                                         string ascii = certID.Substring(urlParse + 1);
-                                        // When the user certificate holds no "//", LastIndexOf
+                                        // When the user certificate holds no "/", LastIndexOf
                                         // returns -1. The substring then starts at 0 and N: gets
                                         // the whole value.
-                                        int urlParse1 = certUserId.LastIndexOf(@"//");
+                                        int urlParse1 = certUserId.LastIndexOf(@"/");
                                         string ascii1 = certUserId.Substring(urlParse1 + 1);
                                         wifi2.Append("U:" + certID + ";U:" + certUserId + ";N:" + ascii + ";N:" + ascii1 + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate + ";DP:" + doNotProvide);
                                     }
@@ -482,7 +481,7 @@ namespace SellaVio
                                     string certID = WNI.CaCertificate;
                                     string certPass = WNI.CertPassword;
                                     string doNotValidate = WNI.DoNotValidate;
-                                    if (doNotValidate.Equals("true") || doNotValidate.Equals("True"))
+                                    if (doNotValidate == "true" || doNotValidate == "True")
                                     {
                                         doNotValidate = "1";
                                     }
@@ -498,7 +497,7 @@ namespace SellaVio
 
                                     if (certID.Contains("http:") || certID.Contains("https:"))
                                     {
-                                        int urlParse = certID.LastIndexOf(@"//");
+                                        int urlParse = certID.LastIndexOf(@"/");
                                         string ascii = certID.Substring(urlParse + 1);
                                         wifi2.Append("U:" + certID + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }

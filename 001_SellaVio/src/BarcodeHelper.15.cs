@@ -229,7 +229,7 @@ namespace SellaVio
                             String certPassword = network.CertPassword;
                             String doNotValidate = network.DoNotValidate;
                             // Only "true" or "True" turns DV on. Every other string maps to "0".
-                            if (doNotValidate.Equals("true") || doNotValidate.Equals("True"))
+                            if (doNotValidate == "true" || doNotValidate == "True")
                             {
                                 doNotValidate = "1";
                             }
@@ -249,9 +249,9 @@ namespace SellaVio
                             if (caCertificate.Contains("http:") ||
                                 caCertificate.Contains("https:"))
                             {
-                                int lastindex = caCertificate.LastIndexOf(@"//");
-                                // The display name is taken from after the last "//" in the URL,
-                                // skipping one character past the match start.
+                                int lastindex = caCertificate.LastIndexOf(@"/");
+                                // The display name is taken from after the last "/" in the URL:
+                                // the certificate's file name.
                                 String caCertificateDisplayName = caCertificate.Substring(lastindex + 1);
                                 barcodeEapStringBuilder.Append("U:" + caCertificate + ";N:" + caCertificateDisplayName +
                                 ";S:" + NetworkSsid + ";P:" + NetworkPassword +
@@ -363,7 +363,7 @@ namespace SellaVio
                             String certPassword = network.CertPassword;
                             String doNotValidate = network.DoNotValidate;
                             String doNotProvide = network.DoNotProvide;
-                            if (doNotValidate.Equals("true") || doNotValidate.Equals("True"))
+                            if (doNotValidate == "true" || doNotValidate == "True")
                             {
                                 doNotValidate = "1";
                             }
@@ -372,7 +372,7 @@ namespace SellaVio
                                 doNotValidate = "0";
                             }
                             // TLS also sends DP, mapped to "1" or "0" in the same way as DV.
-                            if (doNotProvide.Equals("true") || doNotProvide.Equals("True"))
+                            if (doNotProvide == "true" || doNotProvide == "True")
                             {
                                 doNotProvide = "1";
                             }
@@ -390,11 +390,11 @@ namespace SellaVio
                             if (caCertificate.Contains("http:") ||
                                 caCertificate.Contains("https:"))
                             {
-                                int lastindex = caCertificate.LastIndexOf(@"//");
+                                int lastindex = caCertificate.LastIndexOf(@"/");
                                 String caCertificateDisplayName = caCertificate.Substring(lastindex + 1);
                                 // In the URL form the user certificate's display name is derived
-                                // like the CA's, from after its last "//".
-                                int lastindex1 = userCertificate.LastIndexOf(@"//");
+                                // like the CA's, from after its last "/".
+                                int lastindex1 = userCertificate.LastIndexOf(@"/");
                                 String userCertificateDisplayName = userCertificate.Substring(lastindex1 + 1);
                                 // TLS repeats the U: and N: keys. The CA certificate always comes
                                 // first and the user certificate second, so the reader must rely
@@ -495,7 +495,7 @@ namespace SellaVio
                             String caCertificate = network.CaCertificate;
                             String certPassword = network.CertPassword;
                             String doNotValidate = network.DoNotValidate;
-                            if (doNotValidate.Equals("true") || doNotValidate.Equals("True"))
+                            if (doNotValidate == "true" || doNotValidate == "True")
                             {
                                 doNotValidate = "1";
                             }
@@ -506,12 +506,12 @@ namespace SellaVio
                             String identity = network.Identity;
                             String domain = network.Domain;
                             String anonymousIdentity = network.AnonymousIdentity;
-
+                            identity = AddEscapeChars(identity);
 
                             if (caCertificate.Contains("http:") ||
                                 caCertificate.Contains("https:"))
                             {
-                                int lastindex = caCertificate.LastIndexOf(@"//");
+                                int lastindex = caCertificate.LastIndexOf(@"/");
                                 String caCertificateDisplayName = caCertificate.Substring(lastindex + 1);
                                 barcodeEapStringBuilder.Append("U:" + caCertificate + ";N:" + caCertificateDisplayName +
                                 ";S:" + NetworkSsid + ";P:" + NetworkPassword +

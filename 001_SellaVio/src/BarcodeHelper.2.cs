@@ -265,9 +265,8 @@ namespace SellaVio
                                     string networkCertPwd = networkItem.CertPassword;
                                     string networkDoNValidation = networkItem.DoNotValidate;
 
-                                    // DoNotValidate must be present. Equals is called on it
-                                    // directly, so a missing value throws instead of becoming "0".
-                                    if(networkDoNValidation.Equals("true")|| networkDoNValidation.Equals("True"))
+                                    // A missing DoNotValidate becomes "0".
+                                    if(networkDoNValidation == "true"|| networkDoNValidation == "True")
                                     {
                                         networkDoNValidation = "1";
                                     }
@@ -287,7 +286,7 @@ namespace SellaVio
                                     // "I:ip:port" with the path written as given.
                                     if (tempCaCertPath.Contains("http:") || tempCaCertPath.Contains("https:"))
                                     {
-                                        int pos = tempCaCertPath.LastIndexOf("//");
+                                        int pos = tempCaCertPath.LastIndexOf("/");
                                         string result = tempCaCertPath.Substring(pos + 1);
 
                                         configNetwork.Append("U:" + tempCaCertPath + ";N:" + result + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
@@ -385,7 +384,7 @@ namespace SellaVio
 
                                     string networkNoSendingUserName = networkItem.DoNotProvide;
 
-                                    if (networkDoNValidation.Equals("true") || networkDoNValidation.Equals("True"))
+                                    if (networkDoNValidation == "true" || networkDoNValidation == "True")
                                     {
                                         networkDoNValidation = "1";
                                     }
@@ -394,9 +393,8 @@ namespace SellaVio
                                         networkDoNValidation = "0";
                                     }
 
-                                    // DoNotProvide must be present, for the same reason as
-                                    // DoNotValidate: Equals is called on it directly.
-                                    if (networkNoSendingUserName.Equals("true") || networkNoSendingUserName.Equals("True"))
+                                    // A missing DoNotProvide becomes "0", as DoNotValidate does.
+                                    if (networkNoSendingUserName == "true" || networkNoSendingUserName == "True")
                                     {
                                         networkNoSendingUserName = "1";
                                     }
@@ -413,18 +411,18 @@ namespace SellaVio
 
                                     if (tempCaCertPath.Contains("http:") || tempCaCertPath.Contains("https:"))
                                     {
-                                        int pos = tempCaCertPath.LastIndexOf("//");
+                                        int pos = tempCaCertPath.LastIndexOf("/");
                                         string result = tempCaCertPath.Substring(pos + 1);
 
-                                        // The same "//" cut is applied to the user certificate
+                                        // The same "/" cut is applied to the user certificate
                                         // path. This reuses pos, so the CA index is no longer
                                         // available after this line.
-                                        pos = networkUserCertPath.LastIndexOf("//");
+                                        pos = networkUserCertPath.LastIndexOf("/");
                                         string result2 = networkUserCertPath.Substring(pos + 1);                                        
 
                                         // The URL form is chosen from the CA path alone. The user
                                         // certificate path is cut the same way even if it has no
-                                        // "//"; then LastIndexOf gives -1 and the whole path is
+                                        // "/"; then LastIndexOf gives -1 and the whole path is
                                         // kept.
                                         configNetwork.Append("U:" + tempCaCertPath + ";U:" + networkUserCertPath + ";N:" + result + ";N:" + result2 + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation + ";DP:" + networkNoSendingUserName);
                                     }
@@ -502,7 +500,7 @@ namespace SellaVio
                                     string networkCertPwd = networkItem.CertPassword;
                                     string networkDoNValidation = networkItem.DoNotValidate;
 
-                                    if (networkDoNValidation.Equals("true") || networkDoNValidation.Equals("True"))
+                                    if (networkDoNValidation == "true" || networkDoNValidation == "True")
                                     {
                                         networkDoNValidation = "1";
                                     }
@@ -515,9 +513,11 @@ namespace SellaVio
                                     string networkDomain = networkItem.Domain;
                                     string networkAID = networkItem.AnonymousIdentity;
 
+                                    networkAnonymousIdentity = AddEscapeChars(networkAnonymousIdentity);
+
                                     if (tempCaCertPath.Contains("http:") || tempCaCertPath.Contains("https:"))
                                     {
-                                        int pos = tempCaCertPath.LastIndexOf("//");
+                                        int pos = tempCaCertPath.LastIndexOf("/");
                                         string result = tempCaCertPath.Substring(pos + 1);
 
                                         configNetwork.Append("U:" + tempCaCertPath + ";N:" + result + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);

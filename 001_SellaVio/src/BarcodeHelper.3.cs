@@ -214,9 +214,8 @@ namespace SellaVio
                                     string n_ca_cert = network.CaCertificate;
                                     string n_cert_psw = network.CertPassword;
                                     string n_do_not_validate = network.DoNotValidate;
-                                    // DoNotValidate is called through Equals, so a missing or null
-                                    // value throws here instead of being treated as false.
-                                    if (n_do_not_validate.Equals("true") || n_do_not_validate.Equals("True"))
+                                    // A missing or null DoNotValidate is treated as false.
+                                    if (n_do_not_validate == "true" || n_do_not_validate == "True")
                                     {
                                         n_do_not_validate = "1";
                                     }
@@ -230,7 +229,7 @@ namespace SellaVio
                                     n_identity = AddEscapeChars(n_identity);
                                     if (n_ca_cert.Contains("http:") || n_ca_cert.Contains("https:"))
                                     {
-                                        int start = n_ca_cert.LastIndexOf("//");
+                                        int start = n_ca_cert.LastIndexOf("/");
                                         string temp = n_ca_cert.Substring(start + 1);
                                         w3.Append("U:" + n_ca_cert + ";N:" + temp + ";S:" + n_ssid + ";P:" + n_pass + ";EM:" + n_eap_method + ";ID:" + n_identity + ";CP:" + n_cert_psw + ";DV:" + n_do_not_validate);
                                     }
@@ -265,7 +264,7 @@ namespace SellaVio
                                     string n_cert_psw = network.CertPassword;
                                     string n_do_not_validate = network.DoNotValidate;
                                     string n_do_not_provide_id = network.DoNotProvide;
-                                    if (n_do_not_validate.Equals("true") || n_do_not_validate.Equals("True"))
+                                    if (n_do_not_validate == "true" || n_do_not_validate == "True")
                                     {
                                         n_do_not_validate = "1";
                                     }
@@ -274,9 +273,8 @@ namespace SellaVio
                                         n_do_not_validate = "0";
                                     }
 
-                                    // DoNotProvide also uses Equals, so a null value throws just
-                                    // as DoNotValidate does.
-                                    if (n_do_not_provide_id.Equals("true") || n_do_not_provide_id.Equals("True"))
+                                    // A null DoNotProvide is treated as false, as DoNotValidate is.
+                                    if (n_do_not_provide_id == "true" || n_do_not_provide_id == "True")
                                     {
                                         n_do_not_provide_id = "1";
                                     }
@@ -296,9 +294,9 @@ namespace SellaVio
                                     // reader must depend on field order.
                                     if (n_ca_cert.Contains("http:") || n_ca_cert.Contains("https:"))
                                     {
-                                        int start = n_ca_cert.LastIndexOf("//");
+                                        int start = n_ca_cert.LastIndexOf("/");
                                         string temp = n_ca_cert.Substring(start + 1);
-                                        int start1 = n_user_cert.LastIndexOf("//");
+                                        int start1 = n_user_cert.LastIndexOf("/");
                                         string temp1 = n_user_cert.Substring(start1 + 1);
                                         w3.Append("U:" + n_ca_cert + ";U:" + n_user_cert + ";N:" + temp + ";N:" + temp1 + ";S:" + n_ssid + ";P:" + n_pass + ";EM:" + n_eap_method + ";ID:" + n_identity + ";CP:" + n_cert_psw + ";DV:" + n_do_not_validate + ";DP:" + n_do_not_provide_id);
                                     }
@@ -321,7 +319,7 @@ namespace SellaVio
                                     string n_ca_cert = network.CaCertificate;
                                     string n_cert_psw = network.CertPassword;
                                     string n_do_not_validate = network.DoNotValidate;
-                                    if (n_do_not_validate.Equals("true") || n_do_not_validate.Equals("True"))
+                                    if (n_do_not_validate == "true" || n_do_not_validate == "True")
                                     {
                                         n_do_not_validate = "1";
                                     }
@@ -335,7 +333,7 @@ namespace SellaVio
                                     n_identity = AddEscapeChars(n_identity);
                                     if (n_ca_cert.Contains("http:") || n_ca_cert.Contains("https:"))
                                     {
-                                        int start = n_ca_cert.LastIndexOf("//");
+                                        int start = n_ca_cert.LastIndexOf("/");
                                         string temp = n_ca_cert.Substring(start + 1);
                                         w3.Append("U:" + n_ca_cert + ";N:" + temp + ";S:" + n_ssid + ";P:" + n_pass + ";EM:" + n_eap_method + ";ID:" + n_identity + ";CP:" + n_cert_psw + ";DV:" + n_do_not_validate);
                                     }

@@ -74,9 +74,8 @@ namespace SellaVio
                 {
                     for (int i = 0; i < filenames.Length; i++)
                     {
-                        // Matching is by suffix, so a file such as "XDefault.json" also matches
-                        // "Default"; the first match in directory order wins.
-                        if (filenames[i].EndsWith(fileName))
+                        // The whole file name must match, so "XDefault.json" is not "Default".
+                        if (Path.GetFileName(filenames[i]) == fileName)
                         {
                             jsonString = System.IO.File.ReadAllText(filenames[i]);
                             break;

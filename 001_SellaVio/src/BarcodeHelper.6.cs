@@ -53,7 +53,8 @@ namespace SellaVio
             }
             else
             {
-                text = text2 + ":\"" + text3 + "\"";
+                // A string value already carries its JSON quotes; any other is quoted here.
+                text = text2 + ":" + (text3.StartsWith("\"") ? text3 : "\"" + text3 + "\"");
             }
             return text;
         }

@@ -110,7 +110,6 @@ namespace SellaVio
         {
             dynamic dAOJson = JsonConvert.DeserializeObject(tempDA0);
             StringBuilder da0 = new StringBuilder("\"DA0\":\"");
-            // AppName is written below as it stands, without escaping.
             string appName = dAOJson.AppName;
             string enable = dAOJson.Enable;
             string includeInOutput = dAOJson.IncludeInOutput;
@@ -128,6 +127,7 @@ namespace SellaVio
                 {
                     enable = "0";
                 }
+                appName = AddEscapeChars(appName);
                 da0.Append("N:" + appName + ";" + "A:" + enable + "\"");
                 return da0.ToString();
             }

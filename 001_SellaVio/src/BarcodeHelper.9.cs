@@ -67,9 +67,12 @@ namespace SellaVio
                 else if (credentialsType == "URL" || credentialsType == "1")
                 {
                     string concatCreds = o2.CredentialsURL;
-                    // The closing quote of the fragment is appended only here or in the Local
-                    // branch, so an unrecognised CredentialsType leaves the value unterminated.
                     sb.Append(";CT:1;U2:" + concatCreds + "\"");
+                }
+                else
+                {
+                    // An unrecognised CredentialsType adds no credentials, only the closing quote.
+                    sb.Append("\"");
                 }
 
                 return sb.ToString();

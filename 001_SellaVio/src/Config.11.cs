@@ -213,13 +213,11 @@ namespace SellaVio
                     /* Unified Network Type */
                     if(network.Type == WifiType.W2)
                     {
-                        // This is an if/else chain, so a network converted from W2 does not have
-                        // its password encrypted in this pass; only networks of other types do.
                         network.Type = WifiType.WIFI;
                     }
                     /* encrypting passwords */
                     // add null check and empty field check
-                    else if (network.Password != null && network.Password != "")
+                    if (network.Password != null && network.Password != "")
                     {
                         // Null and empty passwords are skipped, so a blank password stays blank
                         // rather than becoming an encrypted empty string.
@@ -241,8 +239,7 @@ namespace SellaVio
                         if(network.Password != null && network.Password != "")
                         {
                             // This copy runs after the encryption step above, so CertPassword
-                            // receives the same encrypted text as Password. For a network just
-                            // converted from W2, it receives the password as it was stored.
+                            // receives the same encrypted text as Password.
                             network.CertPassword = network.Password;
                         }
                     }
@@ -513,13 +510,11 @@ namespace SellaVio
                     /* Unified Network Type */
                     if(network.Type == WifiType.W2)
                     {
-                        // This is an if/else chain, so a network converted from W2 does not have
-                        // its password encrypted in this pass; only networks of other types do.
                         network.Type = WifiType.WIFI;
                     }
                     /* encrypting passwords */
                     // add null check and empty field check
-                    else if (network.Password != null && network.Password != "")
+                    if (network.Password != null && network.Password != "")
                     {
                         // Null and empty passwords are skipped, so a blank password stays blank
                         // rather than becoming an encrypted empty string.
@@ -541,8 +536,7 @@ namespace SellaVio
                         if(network.Password != null && network.Password != "")
                         {
                             // This copy runs after the encryption step above, so CertPassword
-                            // receives the same encrypted text as Password. For a network just
-                            // converted from W2, it receives the password as it was stored.
+                            // receives the same encrypted text as Password.
                             network.CertPassword = network.Password;
                         }
                     }

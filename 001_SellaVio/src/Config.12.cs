@@ -246,14 +246,13 @@ namespace SellaVio
 
                 foreach (WIFI net in config.Networks)
                 {
-                    // W2 entries only have their type changed to WIFI and their password is left
-                    // as stored. Every other type gets its non-empty password encrypted. Running
-                    // this block twice would encrypt those passwords a second time.
+                    // W2 entries have their type changed to WIFI. Every entry gets its non-empty
+                    // password encrypted. Running this block twice would encrypt those passwords
+                    // a second time.
                     if (net.Type == WifiType.W2)
                     {
                         net.Type = WifiType.WIFI;
                     }
-                    else
                     {
                         // Null and empty passwords are left as they are, so an open network keeps
                         // an empty value instead of an encrypted empty string.
@@ -272,8 +271,7 @@ namespace SellaVio
                     net.DoNotProvide = false;
 
                     // This runs after the encryption step above, so for PEAP, TLS and TTLS the
-                    // copied CertPassword is already encrypted, except for W2 entries, whose
-                    // password was not touched.
+                    // copied CertPassword is already encrypted.
                     switch (net.NetworkEapMethod)
                     {
                         case NetworkEapMethod.PEAP:

@@ -242,12 +242,10 @@ namespace SellaVio
             {
                 foreach (WIFI wifi in config.Networks)
                 {
-                    // W2 entries only have their type changed to WIFI, and their password is left
-                    // as it is. Every other type has a non-empty password encrypted. Null or empty
-                    // passwords are skipped so they stay null or empty.
+                    // W2 entries have their type changed to WIFI. Every non-empty password is
+                    // encrypted. Null or empty passwords are skipped so they stay null or empty.
                     if (wifi.Type == WifiType.W2)
                         wifi.Type = WifiType.WIFI;
-                    else
                     {
                         if (wifi.Password != null && wifi.Password != "")
                             wifi.Password = Crypt.Encrypt(wifi.Password);
@@ -262,9 +260,8 @@ namespace SellaVio
                     wifi.DoNotValidate = false;
                     wifi.DoNotProvide = false;
 
-                    // This runs after the encryption above, so for non-W2 networks CertPassword
-                    // receives the encrypted password, not the plain text. For W2 networks it
-                    // receives the password exactly as stored.
+                    // This runs after the encryption above, so CertPassword receives the
+                    // encrypted password, not the plain text.
                     switch (wifi.NetworkEapMethod)
                     {
                         case NetworkEapMethod.PEAP:

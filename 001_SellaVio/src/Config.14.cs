@@ -283,13 +283,11 @@ namespace SellaVio
             {
                 foreach (DataObjects.WIFI network in config.Networks)
                 {
-                    // W2 entries are only retyped to WIFI. Their password skips the Encrypt branch
-                    // and keeps whatever form it already had.
+                    // W2 entries are retyped to WIFI; their password is encrypted like any other.
                     if (network.Type == DataObjects.WifiType.W2)
                     {
                         network.Type = DataObjects.WifiType.WIFI;
                     }
-                    else
                     {
                         if (!(network.Password == null || network.Password == ""))
                         {
@@ -306,8 +304,7 @@ namespace SellaVio
                     network.DoNotValidate = false;
                     network.DoNotProvide = false;
                     // This must run after the encryption above. CertPassword then receives the
-                    // already-encrypted password for non-W2 entries, and the unchanged password
-                    // for W2 entries.
+                    // already-encrypted password.
                     switch (network.NetworkEapMethod)
                     {
                         case DataObjects.NetworkEapMethod.PEAP:

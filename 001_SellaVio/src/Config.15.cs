@@ -182,12 +182,9 @@ namespace SellaVio
                     {
                         item.Type = WifiType.WIFI;
                     }
-                    else
                     {
-                        // Only non-W2 networks get their password encrypted here. W2 networks
-                        // change type but keep the password exactly as it was stored. Null and
-                        // empty passwords are left untouched, so an empty password stays empty
-                        // rather than turning into ciphertext.
+                        // Null and empty passwords are left untouched, so an empty password stays
+                        // empty rather than turning into ciphertext.
                         if (item.Password != null && item.Password != "")
                         {
                             item.Password = Crypt.Encrypt(item.Password); // Encrypt Password
@@ -205,8 +202,7 @@ namespace SellaVio
                     switch (item.NetworkEapMethod)
                     {
                         // This runs after the encryption step above, so CertPassword receives the
-                        // already-encrypted value for non-W2 networks. For W2 networks it receives
-                        // the unchanged stored value. If this switch is moved above the encryption
+                        // already-encrypted value. If this switch is moved above the encryption
                         // step, CertPassword would be stored in plain text.
                         case NetworkEapMethod.PEAP:
                         case NetworkEapMethod.TLS:

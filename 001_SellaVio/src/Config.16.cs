@@ -196,12 +196,12 @@ namespace SellaVio
 			{
 				foreach (WIFI wifi in config.Networks)
 				{
-					// A W2 network only has its type changed to WIFI and its password is left as
-					// it was. Every other network with a non-empty password gets it encrypted, so
-					// a second pass over upgraded data would encrypt those passwords again.
+					// A W2 network has its type changed to WIFI. Every network with a non-empty
+					// password gets it encrypted, so a second pass over upgraded data would
+					// encrypt those passwords again.
 					if (wifi.Type == WifiType.W2)
 						wifi.Type = WifiType.WIFI;
-					else if (wifi.Password != null && wifi.Password != "")
+					if (wifi.Password != null && wifi.Password != "")
 						wifi.Password = Crypt.Encrypt(wifi.Password);
 
 					// A network is save-only when it is neither the configuration network nor
@@ -213,8 +213,7 @@ namespace SellaVio
 					wifi.DoNotProvide = false;
 
 					// This check runs after the encryption above, so CertPassword receives the
-					// encrypted password, not the plain one. For a W2 network it receives the
-					// password as it stood.
+					// encrypted password, not the plain one.
 					if (wifi.NetworkEapMethod == NetworkEapMethod.PEAP || wifi.NetworkEapMethod == NetworkEapMethod.TLS || wifi.NetworkEapMethod == NetworkEapMethod.TTLS)
 					{
 						if (wifi.Password != null && wifi.Password != "")

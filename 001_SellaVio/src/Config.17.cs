@@ -217,14 +217,13 @@ namespace SellaVio
             {
                 foreach (DataObjects.WIFI network in config.Networks)
                 {
-                    // W2 entries are only retyped to WIFI and their password is left as it is.
-                    // Only entries of other types with a non-empty password get encrypted, so each
-                    // stored password is encrypted at most once in this pass.
+                    // W2 entries are retyped to WIFI. Every entry with a non-empty password gets
+                    // it encrypted, once in this pass.
                     if(network.Type == DataObjects.WifiType.W2)
                     {
                         network.Type = DataObjects.WifiType.WIFI;
                     }
-                    else if (network.Password != null && network.Password != "")
+                    if (network.Password != null && network.Password != "")
                     {
                         network.Password = Crypt.Encrypt(network.Password);
                     }
@@ -238,8 +237,7 @@ namespace SellaVio
                     network.DoNotProvide = false;
 
                     // This runs after the password step above. For PEAP, TLS and TTLS,
-                    // CertPassword receives Password in whatever form it now has: encrypted for
-                    // ordinary entries, unchanged for entries that were W2. Other EAP methods keep
+                    // CertPassword receives Password in its encrypted form. Other EAP methods keep
                     // their CertPassword.
                     switch (network.NetworkEapMethod)
                     {

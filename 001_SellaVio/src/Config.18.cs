@@ -195,12 +195,11 @@ namespace SellaVio
             {
                 foreach (var nw in config.Networks)
                 {
-                    // W2 networks are only retyped to WIFI. Because of the else-if, their password
-                    // is left as it was, and only networks of other types with a non-empty
-                    // password are encrypted.
+                    // W2 networks are retyped to WIFI, and every network with a non-empty
+                    // password has it encrypted.
                     if (nw.Type == WifiType.W2)
                         nw.Type = WifiType.WIFI;
-                    else if (nw.Password != null && nw.Password != "")
+                    if (nw.Password != null && nw.Password != "")
                         nw.Password = Crypt.Encrypt(nw.Password);
                     // Only networks that are neither the configuration network nor persistent
                     // become save-only. For example, IsConfigurationNetwork=false and
@@ -216,8 +215,7 @@ namespace SellaVio
                         case NetworkEapMethod.TLS:
                         case NetworkEapMethod.TTLS:
                             // This runs after the encryption above, so CertPassword receives the
-                            // password already in its encrypted form (or unchanged for a W2
-                            // network, which can also match these EAP methods).
+                            // password already in its encrypted form.
                             if (nw.Password != null && nw.Password != "")
                                 nw.CertPassword = nw.Password;
                             break;
