@@ -87,7 +87,11 @@ namespace PriteNix
             if (!Config.Load(PriteNix.App_Code.Config.version))
             {
                 //We couldn't locate and load the server configuration.  Inform the user and then close the app.
-                new MyMessageBox("Configuration Error", "The server configuration failed to load. The application will now close.", ButtonOptions.Ok, System.Drawing.SystemIcons.Error).ShowDialog();
+                // The window is made on the UI thread, since this code runs on a thread-pool thread.
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    new MyMessageBox("Configuration Error", "The server configuration failed to load. The application will now close.", ButtonOptions.Ok, System.Drawing.SystemIcons.Error).ShowDialog();
+                }));
                 // CloseApplication marshals to the UI thread, because this code runs on a
                 // thread-pool thread.
                 CloseApplication();
@@ -895,9 +899,9 @@ namespace PriteNix
         private void Menuitem_Duplicate_Click(object sender, RoutedEventArgs e)
         {
             MenuItem mi = (MenuItem)sender;
-            // This takes the configuration name back out of the menu header. Replace removes every
-            // occurrence of "Duplicate ", including any inside the name itself.
-            string configName = ((string)mi.Header).Replace("Duplicate ", "");
+            // This takes the configuration name back out of the menu header, after its
+            // "Duplicate " prefix.
+            string configName = ((string)mi.Header).Substring("Duplicate ".Length);
             duplicateConfigName = configName;
             ShowDuplicateConfig();
         }
@@ -907,7 +911,7 @@ namespace PriteNix
             MenuItem mi = (MenuItem)sender;
             // The prefix text must match the Header built in AddToMenuConfigs and
             // PopulateExistingConfigs.
-            string configName = ((string)mi.Header).Replace("Rename ", "");
+            string configName = ((string)mi.Header).Substring("Rename ".Length);
             renamedConfig = configName;
             ShowRenameConfig();
         }
@@ -917,7 +921,7 @@ namespace PriteNix
             MenuItem mi = (MenuItem)sender;
             // Removing the "Delete " prefix from the header leaves the plain configuration name.
             string configName = (string)mi.Header;
-            configName = configName.Replace("Delete ", "");
+            configName = configName.Substring("Delete ".Length);
             DeleteConfig(configName);
         }
 
@@ -2239,10 +2243,8 @@ namespace PriteNix
                 {
                     foreach (var fileName in files)
                     {
-                        // The match is on the file name ending, using the renamedConfig field. An
-                        // entry whose name merely ends with the same text plus ".json" would also
-                        // match, and the first such file in directory order is the one used.
-                        if (fileName.EndsWith(renamedConfig + ".json"))
+                        // The match is on the whole file name, using the renamedConfig field.
+                        if (Path.GetFileName(fileName) == renamedConfig + ".json")
                         {
                             configJson = File.ReadAllText(fileName);
                             break;
@@ -2391,8 +2393,8 @@ namespace PriteNix
             tbx.MouseLeave -= tbx_Menu_MouseLeave;
             tbx.PreviewMouseLeftButtonDown -= grid_Menu_Option_MouseDown;
             tbx.PreviewMouseLeftButtonUp -= grid_Menu_Option_MouseUp;
-            tbx.PreviewMouseRightButtonDown += MenuItem_PreviewMouseRightButtonDown;
-            tbx.PreviewMouseRightButtonUp += MenuItem_PreviewMouseRightButtonUp;
+            tbx.PreviewMouseRightButtonDown -= MenuItem_PreviewMouseRightButtonDown;
+            tbx.PreviewMouseRightButtonUp -= MenuItem_PreviewMouseRightButtonUp;
             // The name is unregistered before the item is removed, so the same configuration name
             // can be registered again by a later create or rename.
             UnregisterName(tbx.Name);

@@ -18,7 +18,7 @@ namespace PriteNix.App_Code
         /// <summary>
         /// The name of the executable
         /// </summary>
-        public static string exeName = System.Reflection.Assembly.GetExecutingAssembly().GetName().ToString();
+        public static string exeName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
         /// <summary>
         /// The filename of the executable.
         /// </summary>

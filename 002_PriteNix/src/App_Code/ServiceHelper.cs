@@ -89,7 +89,7 @@ namespace PriteNix.App_Code
             }
             if (service != null)
             {
-                if (service.Status != ServiceControllerStatus.Running)
+                if (service.Status != ServiceControllerStatus.Running && service.Status != ServiceControllerStatus.StartPending)
                 {
                     retVal = -1;
                 }

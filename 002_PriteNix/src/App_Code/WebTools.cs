@@ -97,6 +97,11 @@ namespace PriteNix.App_Code
                 string[] ipBytesStr = ipAddress.Split(new char[] { '.' });
                 byte[] ipBytes = new byte[4];
 
+                if (ipBytesStr.Length != 4)
+                {
+                    return false;
+                }
+
                 for (int i = 0; i < 4; i++)
                 {
                     ipBytes[i] = byte.Parse(ipBytesStr[i]);
@@ -173,7 +178,15 @@ namespace PriteNix.App_Code
                 return false;
             }
 
-            IPHostEntry ipEntry = Dns.GetHostEntry(hostname);
+            IPHostEntry ipEntry;
+            try
+            {
+                ipEntry = Dns.GetHostEntry(hostname);
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
 
             if(ipEntry == null)
             {

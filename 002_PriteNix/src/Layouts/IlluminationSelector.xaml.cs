@@ -75,7 +75,7 @@ namespace PriteNix.Layouts
 
         /// <summary>
         /// Checks the first button whose text matches value and records it as the committed value;
-        /// an unmatched value changes nothing.
+        /// an unmatched value leaves no button checked.
         /// </summary>
         public void SetSelected(string value)
         {
@@ -88,6 +88,7 @@ namespace PriteNix.Layouts
                     if(obj.GetType() == typeof(System.Windows.Controls.RadioButton))
                     {
                         System.Windows.Controls.RadioButton radio = obj as System.Windows.Controls.RadioButton;
+                        radio.IsChecked = false;
 
                         if(radio.Content.ToString() == value)
                         {

@@ -97,11 +97,11 @@ namespace PriteNix.Layouts
                 Margin = new Thickness(0, 0, 0, 0),
                 Foreground = new SolidColorBrush(Colors.Black),
                 Cursor = System.Windows.Input.Cursors.Hand,
-                Visibility = Visibility.Collapsed
+                Visibility = selectedValue == "Custom" ? Visibility.Visible : Visibility.Collapsed
             };
 
-            // The custom label and text box are built collapsed and shown only while "Custom" is
-            // checked.
+            // The custom label and text box are shown only while "Custom" is checked, from the
+            // start when it is the selected value.
             RegisterName(lbl_CustomZoom.Name, lbl_CustomZoom);
 
             stack_Options.Children.Add(lbl_CustomZoom);
@@ -118,7 +118,7 @@ namespace PriteNix.Layouts
                 Margin = new Thickness(0, 0, 0, 0),
                 Foreground = new SolidColorBrush(Colors.Black),
                 Cursor = System.Windows.Input.Cursors.Hand,
-                Visibility = Visibility.Collapsed
+                Visibility = selectedValue == "Custom" ? Visibility.Visible : Visibility.Collapsed
             };
 
             RegisterName(tbx_CustomZoom.Name, tbx_CustomZoom);
@@ -370,9 +370,12 @@ namespace PriteNix.Layouts
                     {
                         _selectedValue = _currentValue;
                         // A preset label like "75%" becomes 75 here. SetSelected then adds the "%"
-                        // back to check the matching radio button.
-                        string zoomValue = _selectedValue.Replace("%", "");
-                        SetSelected(int.Parse(zoomValue));
+                        // back to check the matching radio button. With no accepted label there is
+                        // nothing to put back.
+                        if (_selectedValue != null && int.TryParse(_selectedValue.Replace("%", ""), out int zoomValue))
+                        {
+                            SetSelected(zoomValue);
+                        }
                         OnValueSelected?.Invoke(Config.ConvertZoomToConfigValue(_currentValue));
                     }
                 }

@@ -71,6 +71,7 @@ namespace PriteNix.Layouts
                 // string.
                 OnLEDColorChanged?.Invoke(value);
             }
+            _mouseDownName = null;
         }
 
         private void tbx_Cancel_MouseDown(object sender, MouseButtonEventArgs e)
@@ -90,6 +91,7 @@ namespace PriteNix.Layouts
             {
                 OnLEDColorCanceled?.Invoke();
             }
+            _mouseDownName = null;
         }
         #endregion Private Methods
     }

@@ -108,7 +108,10 @@ namespace PriteNix.Layouts
 
         private void Btn_Cancel_Click(object sender, RoutedEventArgs e)
         {
+            // Leaving DialogResult null does not close the window, so Cancel closes it as the
+            // close button does.
             DialogResult = null;
+            this.Close();
         }
 
         private void Btn_Yes_Click(object sender, RoutedEventArgs e)

@@ -57,7 +57,7 @@ namespace PriteNix.Layouts
                 if (OnPadZeroChanged != null)
                     OnPadZeroChanged(tbx_timeout.Text);
             }
-
+            _mouseDownName = null;
         }
 
 
@@ -79,6 +79,7 @@ namespace PriteNix.Layouts
                 if (OnPadZeroCanceled != null)
                     OnPadZeroCanceled();
             }
+            _mouseDownName = null;
         }
     }
 }

@@ -72,7 +72,7 @@ namespace PriteNix.Layouts
 
         /// <summary>
         /// Checks the first button whose text equals value and makes it the confirmed value; a
-        /// value not in the list changes nothing.
+        /// value not in the list leaves no button checked.
         /// </summary>
         public void SetSelected(string value)
         {
@@ -83,6 +83,7 @@ namespace PriteNix.Layouts
                 if(rdoObject != null && rdoObject.GetType()==typeof(RadioButton))
                 {
                     RadioButton rdo = rdoObject as RadioButton;
+                    rdo.IsChecked = false;
                     var val = rdo.Content.ToString();
                     if(val == value)
                     {

@@ -445,7 +445,8 @@ namespace PriteNix.Layouts
             else
             {
                 string portText = tbx_SetPort.Text;
-                int port = int.Parse(portText);
+                // A port that does not parse stays 0, and FormatPort below reports it.
+                int.TryParse(portText, out int port);
                 string ipAddress = cbox_IPHost.Text;
                 string certPath = tbx_CertPath.Text;
 
@@ -491,7 +492,8 @@ namespace PriteNix.Layouts
                 else
                 {
                     string portText = tbx_SetPort.Text;
-                    int port = int.Parse(portText);
+                    // A port that does not parse stays 0, and FormatPort below reports it.
+                    int.TryParse(portText, out int port);
                     string ipAddress = cbox_IPHost.Text;
                     string certPath = tbx_CertPath.Text;
 
