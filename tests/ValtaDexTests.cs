@@ -64,8 +64,8 @@ namespace Tests
             Assert.Equal("apk bytes\n", Client.Ask(19862, "\"AC1\":\"scanner.apk;P:android\""));
             Assert.Equal("{\"keys\":1}", Client.Ask(19862, "\"DF1\":\"keys.json\""));
             Assert.Equal("apk bytes\n", Client.Ask(19862, "\"AL14\":\"scanner.apk\""));
-            Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AL14\":\"missing.apk\""));
-            Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AC1\":\"missing.apk;P:android\""));
+            Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AL14\":\"anner.apk\""));
+            Assert.Equal("{\"ER0\":\"No matching file name was found.\"}\n", Client.Ask(19862, "\"AC1\":\"anner.apk;P:android\""));
 
             // A file that cannot be read ends that connection only, and is logged.
             System.Diagnostics.Process.Start("ln", "-s " + _dir + "gone.apk " + Program.filesDir + "gone.apk").WaitForExit();

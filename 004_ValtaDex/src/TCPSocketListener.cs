@@ -210,7 +210,7 @@ namespace ValtaDex
                                             {
                                                 for (int m = 0; m < allFiles.Length; m++)
                                                 {
-                                                    if (allFiles[m].EndsWith(requestedFileName))
+                                                    if (Path.GetFileName(allFiles[m]) == requestedFileName)
                                                     {
                                                         binToSend = File.ReadAllBytes(allFiles[m]);
                                                         break;
@@ -242,7 +242,7 @@ namespace ValtaDex
                                             {
                                                 for (int m = 0; m < allFiles.Length; m++)
                                                 {
-                                                    if (allFiles[m].EndsWith(requestedFileName))
+                                                    if (Path.GetFileName(allFiles[m]) == requestedFileName)
                                                     {
                                                         binToSend = File.ReadAllBytes(allFiles[m]);
                                                         break;
