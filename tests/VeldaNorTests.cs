@@ -101,13 +101,14 @@ namespace Tests
         }
 
         [Fact]
-        public void StartServerGivesUpOnAServiceThatStopsDuringStartup()
+        public async Task StartServerGivesUpOnAServiceThatStopsDuringStartup()
         {
             LayOutWorkingFolder(19875);
             Directory.CreateDirectory(StandInsDir + "services");
             File.WriteAllLines(StandInsDir + "services" + Path.DirectorySeparatorChar + "ValtaDex.service", new[] { "VALBERIO Setup Console Server", StandInsDir + "no such server.exe" });
 
-            Assert.True(Task.Run(() => Program.StartServer()).Wait(60000));
+            Task start = Task.Run(() => Program.StartServer());
+            Assert.Same(start, await Task.WhenAny(start, Task.Delay(60000)));
             Assert.Equal(ServiceControllerStatus.Stopped, Service().Status);
         }
 
