@@ -26,7 +26,6 @@ namespace Tests
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name);
         }
-
     }
 
     public static class Client
