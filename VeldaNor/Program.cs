@@ -21,17 +21,17 @@ namespace VeldaNor
         public static string serverConfigFile = publicResrcDir + serverConfigFileName;
         static void Main(string[] args)
         {
-            string argument = null;
+            string installType = null;
             // Exactly two arguments are required, an action and an install type. Any other count,
             // or an unknown action, exits without doing anything.
             if (args != null && args.Length == 2)
             {
                 string action = args[0];
-                argument = args[1];  //argument is the install type
+                installType = args[1];
                 switch (action.ToLower())
                 {
                     case "uninstall":
-                        Uninstall(argument);
+                        Uninstall(installType);
                         break;
                     case "startserver":
                         StartServer();
