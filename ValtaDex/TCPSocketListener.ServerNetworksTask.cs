@@ -16,10 +16,10 @@ namespace ValtaDex
         public static List<string> GetServerNetworksTask(string tempNetworks)
         {
             dynamic currentNetworks = Newtonsoft.Json.JsonConvert.DeserializeObject(tempNetworks);
-            List<string> wifiGet = new List<string>();
+            List<string> networkList = new List<string>();
             // This holds at most one persistent entry. If several networks are marked persistent,
             // each overwrites the last, so only the final one in input order reaches the output.
-            string wireResult = "";
+            string persistentNetwork = "";
 
             // Each element is read through dynamic binding, and every property is assigned to a
             // string. A value that is missing or null comes through as null and fails the string
@@ -34,28 +34,26 @@ namespace ValtaDex
 
                 string type = network.Type;
 
-                string name = network.NetworkSecurity;
+                string security = network.NetworkSecurity;
 
                 string ssid = network.SSID;
 
                 string pass = network.Password;
 
-                // Despite the variable names, this holds IpSettings, where "1" means static
-                // addressing. The next few locals likewise hold Proxy, Phase2Method and
-                // IncludeInOutput.
-                string hidden = network.IpSettings;
+                // IpSettings "1" means static addressing.
+                string ipSettings = network.IpSettings;
 
-                string epType = network.NetworkEapMethod;
+                string eapMethod = network.NetworkEapMethod;
 
-                string dns1 = network.Proxy;
+                string proxy = network.Proxy;
 
-                string dns2 = network.Phase2Method;
+                string phase2Method = network.Phase2Method;
 
-                string dnsExclusion = network.IncludeInOutput;
+                string includeInOutput = network.IncludeInOutput;
 
-                string isNetworkInfoPresent = network.IsConfigurationNetwork;
+                string isConfigurationNetwork = network.IsConfigurationNetwork;
 
-                string isPersisteNetworkInfoPresent = network.IsPersistent;
+                string isPersistent = network.IsPersistent;
 
                 // Escaping happens once here, before any append. The SSID and password then appear
                 // already escaped in every type of entry. Other free-text fields are escaped only
@@ -65,50 +63,50 @@ namespace ValtaDex
 
                 // Codes outside "0" to "3" pass through unchanged, so the raw digit string is
                 // written after T:.
-                if (name == "0")
+                if (security == "0")
                 {
-                    name = "Open";
+                    security = "Open";
                 }
-                else if (name == "1")
+                else if (security == "1")
                 {
-                    name = "WPA";
+                    security = "WPA";
                 }
-                else if (name == "2")
+                else if (security == "2")
                 {
-                    name = "WEP";
+                    security = "WEP";
                 }
-                else if (name == "3")
+                else if (security == "3")
                 {
-                    name = "EAP";
+                    security = "EAP";
                 }
 
                 // For "0" the P2 field is emitted empty ("P2:"), not left out. Other codes pass
                 // through as their raw value.
-                if (dns2 == "1")
+                if (phase2Method == "1")
                 {
-                    dns2 = "PAP";
+                    phase2Method = "PAP";
                 }
-                else if (dns2 == "2")
+                else if (phase2Method == "2")
                 {
-                    dns2 = "MSCHAP";
+                    phase2Method = "MSCHAP";
                 }
-                else if (dns2 == "3")
+                else if (phase2Method == "3")
                 {
-                    dns2 = "MSCHAPV2";
+                    phase2Method = "MSCHAPV2";
                 }
-                else if (dns2 == "4")
+                else if (phase2Method == "4")
                 {
-                    dns2 = "GTC";
+                    phase2Method = "GTC";
                 }
-                else if (dns2 == "0")
+                else if (phase2Method == "0")
                 {
-                    dns2 = "";
+                    phase2Method = "";
                 }
 
 
                 // Only the exact strings "true" and "True" count. Values such as "TRUE" or "1"
                 // drop the whole network.
-                if (dnsExclusion == "true" || dnsExclusion == "True")
+                if (includeInOutput == "true" || includeInOutput == "True")
                 {
                     if (type == "0")
                     {
@@ -117,16 +115,16 @@ namespace ValtaDex
 
                         // Open networks leave out the P: field. For example, an Open network
                         // "Home" gives "WIFI":"T:Open;S:Home".
-                        if (name == "Open")
+                        if (security == "Open")
                         {
-                            wifi.Append("T:" + name + ";S:" + ssid);
+                            wifi.Append("T:" + security + ";S:" + ssid);
                         }
                         else
                         {
-                            wifi.Append("T:" + name + ";S:" + ssid + ";P:" + pass);
+                            wifi.Append("T:" + security + ";S:" + ssid + ";P:" + pass);
                         }
 
-                        if (hidden == "1")
+                        if (ipSettings == "1")
                         {
                             string ipAdd = network.IpAddress;
 
@@ -153,24 +151,24 @@ namespace ValtaDex
 
                         // Proxy "1" means manual host and port, with an optional bypass list. "2"
                         // means a PAC URL. Any other value adds no proxy fields.
-                        if (dns1 == "1")
+                        if (proxy == "1")
                         {
                             string host = network.HostName;
 
-                            string p = network.Port;
+                            string proxyPort = network.Port;
 
                             string byPass = network.BypassProxy;
 
                             if (byPass == "null" || byPass == "")
                             {
-                                wifi.Append(";HN:" + host + ";PP:" + p);
+                                wifi.Append(";HN:" + host + ";PP:" + proxyPort);
                             }
                             else
                             {
-                                wifi.Append(";HN:" + host + ";PP:" + p + ";BP:" + byPass);
+                                wifi.Append(";HN:" + host + ";PP:" + proxyPort + ";BP:" + byPass);
                             }
                         }
-                        else if (dns1 == "2")
+                        else if (proxy == "2")
                         {
                             string url = network.PacUrl;
 
@@ -183,21 +181,21 @@ namespace ValtaDex
 
                         // A configuration network gives a string that is thrown away, so it never
                         // appears in the output.
-                        if (isNetworkInfoPresent == "true" || isNetworkInfoPresent == "True")
+                        if (isConfigurationNetwork == "true" || isConfigurationNetwork == "True")
                         {
 
                             // The result is discarded, so this branch only drops the entry.
                             wifi.ToString();
                         }
-                        else if (isPersisteNetworkInfoPresent == "true" || isPersisteNetworkInfoPresent == "True")
+                        else if (isPersistent == "true" || isPersistent == "True")
                         {
                             // Second network type is only the persisten type network.
-                            wireResult = wifi.ToString();
+                            persistentNetwork = wifi.ToString();
                             
                         }
                         else // if both the tags are false it will be normal wireless configuration network type.
                         {
-                            wifiGet.Add(wifi.ToString());
+                            networkList.Add(wifi.ToString());
                         }
                     }
                     else if (type == "1")
@@ -206,9 +204,9 @@ namespace ValtaDex
                         // Unlike WIFI, this form always writes P:, even for an Open network.
                         StringBuilder wifi = new StringBuilder("\"W2\":\"");
 
-                        wifi.Append("T:" + name + ";S:" + ssid + ";P:" + pass);
+                        wifi.Append("T:" + security + ";S:" + ssid + ";P:" + pass);
 
-                        if (hidden == "1")
+                        if (ipSettings == "1")
                         {
                             string ipAdd = network.IpAddress;
 
@@ -230,24 +228,24 @@ namespace ValtaDex
                             }
                         }
 
-                        if (dns1 == "1")
+                        if (proxy == "1")
                         {
                             string host = network.HostName;
 
-                            string p = network.Port;
+                            string proxyPort = network.Port;
 
                             string byPass = network.BypassProxy;
 
                             if (byPass == "null" || byPass == "")
                             {
-                                wifi.Append(";HN:" + host + ";PP:" + p);
+                                wifi.Append(";HN:" + host + ";PP:" + proxyPort);
                             }
                             else
                             {
-                                wifi.Append(";HN:" + host + ";PP:" + p + ";BP:" + byPass);
+                                wifi.Append(";HN:" + host + ";PP:" + proxyPort + ";BP:" + byPass);
                             }
                         }
-                        else if (dns1 == "2")
+                        else if (proxy == "2")
                         {
                             string url = network.PacUrl;
 
@@ -257,18 +255,18 @@ namespace ValtaDex
                         wifi.Append("\"");
 
 
-                        if (isNetworkInfoPresent == "true" || isNetworkInfoPresent == "True")
+                        if (isConfigurationNetwork == "true" || isConfigurationNetwork == "True")
                         {
                             wifi.ToString();
                         }
-                        else if (isPersisteNetworkInfoPresent == "true" || isPersisteNetworkInfoPresent == "True")
+                        else if (isPersistent == "true" || isPersistent == "True")
                         {
                             // Second network type is only the persisten type network.
-                            wireResult = wifi.ToString();
+                            persistentNetwork = wifi.ToString();
                         }
                         else // if both the tags are false it will be normal wireless configuration network type.
                         {
-                            wifiGet.Add(wifi.ToString());
+                            networkList.Add(wifi.ToString());
                         }
                     }
                     else if (type == "2")
@@ -278,9 +276,9 @@ namespace ValtaDex
                         // branch. An unrecognised NetworkEapMethod adds nothing for this network.
                         StringBuilder wifi = new StringBuilder("\"W3\":\"");
 
-                        if (epType == "1")
+                        if (eapMethod == "1")
                         {
-                            epType = "PEAP";
+                            eapMethod = "PEAP";
 
                             string certificate = network.CaCertificate;
 
@@ -302,12 +300,12 @@ namespace ValtaDex
 
                                 // Identity is escaped, but the certificate text and the display
                                 // name are written as given.
-                                wifi.Append("U:" + certificate + ";N:" + dispCaCertName + ";S:" + ssid + ";P:" + pass + ";EM:" + epType + ";ID:" + id + ";P2:" + dns2);
+                                wifi.Append("U:" + certificate + ";N:" + dispCaCertName + ";S:" + ssid + ";P:" + pass + ";EM:" + eapMethod + ";ID:" + id + ";P2:" + phase2Method);
 
                             }
                             else
                             {
-                                wifi.Append("I:" + ip + ":" + port + ";N:" + certificate + ";S:" + ssid + ";P:" + pass + ";EM:" + epType + ";ID:" + id + ";P2:" + dns2);
+                                wifi.Append("I:" + ip + ":" + port + ";N:" + certificate + ";S:" + ssid + ";P:" + pass + ";EM:" + eapMethod + ";ID:" + id + ";P2:" + phase2Method);
                             }
 
                             // Domain and anonymous identity are optional. They are appended only
@@ -327,7 +325,7 @@ namespace ValtaDex
                                 wifi.Append(";AID:" + anId);
                             }
 
-                            if (hidden == "1")
+                            if (ipSettings == "1")
                             {
                                 string ipAdd = network.IpAddress;
 
@@ -349,24 +347,24 @@ namespace ValtaDex
                                 }
                             }
 
-                            if (dns1 == "1")
+                            if (proxy == "1")
                             {
                                 string host = network.HostName;
 
-                                string p = network.Port;
+                                string proxyPort = network.Port;
 
                                 string byPass = network.BypassProxy;
 
                                 if (byPass == "null" || byPass == "")
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort);
                                 }
                                 else
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p + ";BP:" + byPass);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort + ";BP:" + byPass);
                                 }
                             }
-                            else if (dns1 == "2")
+                            else if (proxy == "2")
                             {
                                 string urlvalue = network.PacUrl;
 
@@ -391,24 +389,24 @@ namespace ValtaDex
 
                             wifi.Append("\"");
 
-                            if (isNetworkInfoPresent == "true" || isNetworkInfoPresent == "True")
+                            if (isConfigurationNetwork == "true" || isConfigurationNetwork == "True")
                             {
                                 wifi.ToString();
                             }
-                            else if (isPersisteNetworkInfoPresent == "true" || isPersisteNetworkInfoPresent == "True")
+                            else if (isPersistent == "true" || isPersistent == "True")
                             {
                                 // Second network type is only the persisten type network.
-                                wireResult = wifi.ToString();
+                                persistentNetwork = wifi.ToString();
                             }
                             else // if both the tags are false it will be normal wireless configuration network type.
                             {
-                                wifiGet.Add(wifi.ToString());
+                                networkList.Add(wifi.ToString());
                             }
                         }
 
-                        else if (epType == "2")
+                        else if (eapMethod == "2")
                         {
-                            epType = "TLS";
+                            eapMethod = "TLS";
 
                             string certificate = network.CaCertificate;
 
@@ -430,19 +428,19 @@ namespace ValtaDex
                                 int startIndex = certificate.LastIndexOf("/");
                                 string dispCaCertName = certificate.Substring(startIndex + 1);
 
-                                int startIndex22 = userCert.LastIndexOf("/");
-                                string dispUserCertName = userCert.Substring(startIndex22 + 1);
+                                int userStartIndex = userCert.LastIndexOf("/");
+                                string dispUserCertName = userCert.Substring(userStartIndex + 1);
 
                                 // TLS writes no password or P2 field, and it never emits
                                 // AnonymousIdentity even though the value is read.
-                                wifi.Append("U:" + certificate + ";U:" + userCert + ";N:" + dispCaCertName + ";N:" + dispUserCertName + ";S:" + ssid + ";EM:" + epType + ";ID:" + id);
+                                wifi.Append("U:" + certificate + ";U:" + userCert + ";N:" + dispCaCertName + ";N:" + dispUserCertName + ";S:" + ssid + ";EM:" + eapMethod + ";ID:" + id);
                             }
                             else
                             {
 
                                 // The CA certificate and the user certificate are written as two
                                 // N: fields in that order, with the CA certificate first.
-                                wifi.Append("I:" + ip + ":" + port + ";N:" + certificate + ";N:" + userCert + ";S:" + ssid + ";EM:" + epType + ";ID:" + id);
+                                wifi.Append("I:" + ip + ":" + port + ";N:" + certificate + ";N:" + userCert + ";S:" + ssid + ";EM:" + eapMethod + ";ID:" + id);
                             }
 
                             if (domain != "null" && domain != "")
@@ -452,7 +450,7 @@ namespace ValtaDex
                                 wifi.Append(";D:" + domain);
                             }
 
-                            if (hidden == "1")
+                            if (ipSettings == "1")
                             {
                                 string ipAdd = network.IpAddress;
 
@@ -474,24 +472,24 @@ namespace ValtaDex
                                 }
                             }
 
-                            if (dns1 == "1")
+                            if (proxy == "1")
                             {
                                 string host = network.HostName;
 
-                                string p = network.Port;
+                                string proxyPort = network.Port;
 
                                 string byPass = network.BypassProxy;
 
                                 if (byPass == "null" || byPass == "")
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort);
                                 }
                                 else
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p + ";BP:" + byPass);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort + ";BP:" + byPass);
                                 }
                             }
-                            else if (dns1 == "2")
+                            else if (proxy == "2")
                             {
                                 string urlvalue = network.PacUrl;
 
@@ -514,25 +512,25 @@ namespace ValtaDex
 
                             wifi.Append("\"");
 
-                            if (isNetworkInfoPresent == "true" || isNetworkInfoPresent == "True")
+                            if (isConfigurationNetwork == "true" || isConfigurationNetwork == "True")
                             {
                                 wifi.ToString();
                             }
-                            else if (isPersisteNetworkInfoPresent == "true" || isPersisteNetworkInfoPresent == "True")
+                            else if (isPersistent == "true" || isPersistent == "True")
                             {
                                 // Second network type is only the persisten type network.
-                                wireResult = wifi.ToString();
+                                persistentNetwork = wifi.ToString();
                             }
                             else // if both the tags are false it will be normal wireless configuration network type.
                             {
-                                wifiGet.Add(wifi.ToString());
+                                networkList.Add(wifi.ToString());
                             }
                         }
 
-                        else if (epType == "3")
+                        else if (eapMethod == "3")
                         {
                             // TTLS uses the same field layout as PEAP.
-                            epType = "TTLS";
+                            eapMethod = "TTLS";
 
                             string certificate = network.CaCertificate;
 
@@ -549,11 +547,11 @@ namespace ValtaDex
                                 int startIndex = certificate.LastIndexOf("/");
                                 string dispCaCertName = certificate.Substring(startIndex + 1);
 
-                                wifi.Append("U:" + certificate + ";N:" + dispCaCertName + ";S:" + ssid + ";P:" + pass + ";EM:" + epType + ";ID:" + id + ";P2:" + dns2);
+                                wifi.Append("U:" + certificate + ";N:" + dispCaCertName + ";S:" + ssid + ";P:" + pass + ";EM:" + eapMethod + ";ID:" + id + ";P2:" + phase2Method);
                             }
                             else
                             {
-                                wifi.Append("I:" + ip + ":" + port + ";N:" + certificate + ";S:" + ssid + ";P:" + pass + ";EM:" + epType + ";ID:" + id + ";P2:" + dns2);
+                                wifi.Append("I:" + ip + ":" + port + ";N:" + certificate + ";S:" + ssid + ";P:" + pass + ";EM:" + eapMethod + ";ID:" + id + ";P2:" + phase2Method);
                             }
 
                             if (domain != "null" && domain != "")
@@ -570,7 +568,7 @@ namespace ValtaDex
                                 wifi.Append(";AID:" + anId);
                             }
 
-                            if (hidden == "1")
+                            if (ipSettings == "1")
                             {
                                 string ipAdd = network.IpAddress;
 
@@ -592,24 +590,24 @@ namespace ValtaDex
                                 }
                             }
 
-                            if (dns1 == "1")
+                            if (proxy == "1")
                             {
                                 string host = network.HostName;
 
-                                string p = network.Port;
+                                string proxyPort = network.Port;
 
                                 string byPass = network.BypassProxy;
 
                                 if (byPass == "null" || byPass == "")
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort);
                                 }
                                 else
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p + ";BP:" + byPass);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort + ";BP:" + byPass);
                                 }
                             }
-                            else if (dns1 == "2")
+                            else if (proxy == "2")
                             {
                                 string urlvalue = network.PacUrl;
 
@@ -632,35 +630,35 @@ namespace ValtaDex
 
                             wifi.Append("\"");
 
-                            if (isNetworkInfoPresent == "true" || isNetworkInfoPresent == "True")
+                            if (isConfigurationNetwork == "true" || isConfigurationNetwork == "True")
                             {
                                 wifi.ToString();
                             }
-                            else if (isPersisteNetworkInfoPresent == "true" || isPersisteNetworkInfoPresent == "True")
+                            else if (isPersistent == "true" || isPersistent == "True")
                             {
                                 // Second network type is only the persisten type network.
-                                wireResult = wifi.ToString();
+                                persistentNetwork = wifi.ToString();
                             }
                             else // if both the tags are false it will be normal wireless configuration network type.
                             {
-                                wifiGet.Add(wifi.ToString());
+                                networkList.Add(wifi.ToString());
                             }
                         }
 
-                        else if (epType == "4")
+                        else if (eapMethod == "4")
                         {
                             // PWD takes no certificate, domain or anonymous identity, only the
                             // SSID, password and escaped identity.
-                            epType = "PWD";
+                            eapMethod = "PWD";
 
                             string id = network.Identity;
 
                             id = AddEscapeChars(id);
 
-                            wifi.Append("S:" + ssid + ";P:" + pass + ";EM:" + epType + ";ID:" + id);
+                            wifi.Append("S:" + ssid + ";P:" + pass + ";EM:" + eapMethod + ";ID:" + id);
 
 
-                            if (hidden == "1")
+                            if (ipSettings == "1")
                             {
                                 string ipAdd = network.IpAddress;
 
@@ -682,24 +680,24 @@ namespace ValtaDex
                                 }
                             }
 
-                            if (dns1 == "1")
+                            if (proxy == "1")
                             {
                                 string host = network.HostName;
 
-                                string p = network.Port;
+                                string proxyPort = network.Port;
 
                                 string byPass = network.BypassProxy;
 
                                 if (byPass == "null" || byPass == "")
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort);
                                 }
                                 else
                                 {
-                                    wifi.Append(";HN:" + host + ";PP:" + p + ";BP:" + byPass);
+                                    wifi.Append(";HN:" + host + ";PP:" + proxyPort + ";BP:" + byPass);
                                 }
                             }
-                            else if (dns1 == "2")
+                            else if (proxy == "2")
                             {
                                 string urlvalue = network.PacUrl;
 
@@ -722,18 +720,18 @@ namespace ValtaDex
 
                             wifi.Append("\"");
 
-                            if (isNetworkInfoPresent == "true" || isNetworkInfoPresent == "True")
+                            if (isConfigurationNetwork == "true" || isConfigurationNetwork == "True")
                             {
                                 wifi.ToString();
                             }
-                            else if (isPersisteNetworkInfoPresent == "true" || isPersisteNetworkInfoPresent == "True")
+                            else if (isPersistent == "true" || isPersistent == "True")
                             {
                                 // Second network type is only the persisten type network.
-                                wireResult = wifi.ToString();
+                                persistentNetwork = wifi.ToString();
                             }
                             else // if both the tags are false it will be normal wireless configuration network type.
                             {
-                                wifiGet.Add(wifi.ToString());
+                                networkList.Add(wifi.ToString());
                             }
                         }
 
@@ -746,32 +744,32 @@ namespace ValtaDex
 
                         wifi.Append(ssid + "\"");
 
-                        if (isNetworkInfoPresent == "true" || isNetworkInfoPresent == "True")
+                        if (isConfigurationNetwork == "true" || isConfigurationNetwork == "True")
                         {
                             wifi.ToString();
                         }
-                        else if (isPersisteNetworkInfoPresent == "true" || isPersisteNetworkInfoPresent == "True")
+                        else if (isPersistent == "true" || isPersistent == "True")
                         {
                             // Second network type is only the persisten type network.
-                            wireResult = wifi.ToString();
+                            persistentNetwork = wifi.ToString();
                         }
                         else // if both the tags are false it will be normal wireless configuration network type.
                         {
-                            wifiGet.Add(wifi.ToString());
+                            networkList.Add(wifi.ToString());
                         }
                     }
                 }
             }
             // Placed after the loop so the persistent network is always the last entry, whatever
             // its position in the input.
-            if (wireResult != "")
+            if (persistentNetwork != "")
             {
                 // Second network type is only the persisten type network.
-                wifiGet.Add(wireResult);
+                networkList.Add(persistentNetwork);
             }
             // The list is empty when no network qualifies. A JSON null input makes the foreach
             // throw.
-            return wifiGet;
+            return networkList;
         }
     }
 }

@@ -20,8 +20,8 @@ namespace ValtaDex
 			dynamic networksObj = JsonConvert.DeserializeObject(tempNetworks);
 
 			List<string> networkList = new List<string>();
-			string onlineStr = "";
-			string offlineStr = "";
+			string configurationNetwork = "";
+			string persistentNetwork = "";
 
 			foreach (dynamic net in networksObj)
 			{
@@ -165,11 +165,11 @@ namespace ValtaDex
 						// profile with both set goes first only.
 						if (tempIsConfig == "true" || tempIsConfig == "True")
 						{
-							onlineStr = tempList.ToString();
+							configurationNetwork = tempList.ToString();
 						}
 						else if (tempIsPersistent == "true" || tempIsPersistent == "True")
 						{
-							offlineStr = tempList.ToString();
+							persistentNetwork = tempList.ToString();
 						}
 						else
 						{
@@ -230,11 +230,11 @@ namespace ValtaDex
 
 						if (tempIsConfig == "true" || tempIsConfig == "True")
 						{
-							onlineStr = tempList.ToString();
+							configurationNetwork = tempList.ToString();
 						}
 						else if (tempIsPersistent == "true" || tempIsPersistent == "True")
 						{
-							offlineStr = tempList.ToString();
+							persistentNetwork = tempList.ToString();
 						}
 						else
 						{
@@ -447,11 +447,11 @@ namespace ValtaDex
 
 						if (tempIsConfig == "true" || tempIsConfig == "True")
 						{
-							onlineStr = tempList.ToString();
+							configurationNetwork = tempList.ToString();
 						}
 						else if (tempIsPersistent == "true" || tempIsPersistent == "True")
 						{
-							offlineStr = tempList.ToString();
+							persistentNetwork = tempList.ToString();
 						}
 						else
 						{
@@ -470,11 +470,11 @@ namespace ValtaDex
 
 						if (tempIsConfig == "true" || tempIsConfig == "True")
 						{
-							onlineStr = tempList.ToString();
+							configurationNetwork = tempList.ToString();
 						}
 						else if (tempIsPersistent == "true" || tempIsPersistent == "True")
 						{
-							offlineStr = tempList.ToString();
+							persistentNetwork = tempList.ToString();
 						}
 						else
 						{
@@ -489,14 +489,14 @@ namespace ValtaDex
 
 			// The first and last entries are placed after the loop, so their position does not
 			// depend on where the flagged profiles sit in the input.
-			if (onlineStr != "")
+			if (configurationNetwork != "")
 			{
-				networkList.Insert(0, onlineStr);
+				networkList.Insert(0, configurationNetwork);
 			}
 
-			if (offlineStr != "")
+			if (persistentNetwork != "")
 			{
-				networkList.Add(offlineStr);
+				networkList.Add(persistentNetwork);
 			}
 
 

@@ -208,7 +208,7 @@ namespace ValtaDex
 
                 // Connections are closed only after both threads are gone, so no new listener is
                 // added while the list is being emptied.
-                this.StopAllSocketListers();
+                this.StopAllSocketListeners();
             }
         }
 
@@ -216,7 +216,7 @@ namespace ValtaDex
         /// Setting the list to null means a later Start must build a fresh one, which StartListener
         /// does.
         /// </summary>
-        private void StopAllSocketListers()
+        private void StopAllSocketListeners()
         {
             foreach (object item in _socketListenersList)
             {

@@ -13,12 +13,12 @@ namespace ValtaDex
         public static string GetSimpleTask(string task)
         {
             string result = "";
-            dynamic _task = JsonConvert.DeserializeObject(task);
+            dynamic parsedData = JsonConvert.DeserializeObject(task);
             // Serializing the dynamic token gives JSON text, so string values keep their quotes,
             // e.g. HA0 becomes "\"HA0\"". A bare true stays true.
-            string settingName = JsonConvert.SerializeObject(_task.SettingName);
-            string settingValue = JsonConvert.SerializeObject(_task.Value);
-            string includeInOutput = JsonConvert.SerializeObject(_task.IncludeInOutput);
+            string settingName = JsonConvert.SerializeObject(parsedData.SettingName);
+            string settingValue = JsonConvert.SerializeObject(parsedData.Value);
+            string includeInOutput = JsonConvert.SerializeObject(parsedData.IncludeInOutput);
             // If IncludeInOutput is absent it serializes as "null", so the setting is still
             // emitted. Only an explicit false skips it.
             if (includeInOutput != "false" && includeInOutput != "False")
@@ -84,15 +84,15 @@ namespace ValtaDex
         /// </summary>
         public static string GetScannerSettingsTask(string task)
         {
-            StringBuilder settingsWithIntValue = new StringBuilder();
-            StringBuilder settingWithTrueFalseValue = new StringBuilder();
-            StringBuilder products = new StringBuilder();
-            dynamic _task = JsonConvert.DeserializeObject(task);
-            settingsWithIntValue.Append("SY1:");
-            settingWithTrueFalseValue.Append("SY0:");
-            products.Append("\"BS0\":\"");
+            StringBuilder trueFlags = new StringBuilder();
+            StringBuilder falseFlags = new StringBuilder();
+            StringBuilder entry = new StringBuilder();
+            dynamic parsedData = JsonConvert.DeserializeObject(task);
+            trueFlags.Append("SY1:");
+            falseFlags.Append("SY0:");
+            entry.Append("\"BS0\":\"");
 
-            foreach (dynamic item in _task)
+            foreach (dynamic item in parsedData)
             {
                 string settingName = item.SettingName;
                 string settingValue = item.Value;
@@ -103,13 +103,11 @@ namespace ValtaDex
                     if (settingValue == "true" || settingValue == "True")
                     {
                         // Removes every "SY" in the name, so SY12 contributes "12." to the list.
-                        string temp = settingName.Replace("SY", "");
-                        settingsWithIntValue.Append(temp + ".");
+                        trueFlags.Append(settingName.Replace("SY", "") + ".");
                     }
                     else if(settingValue == "false" || settingValue == "False")
                     {
-                        string temp = settingName.Replace("SY", "");
-                        settingWithTrueFalseValue.Append(temp + ".");
+                        falseFlags.Append(settingName.Replace("SY", "") + ".");
                     }
                 }
                 else if (!settingName.Equals("BA"))
@@ -122,25 +120,25 @@ namespace ValtaDex
                     {
                         settingValue = "0";
                     }
-                    products.Append(settingName + ":" + settingValue+";");
+                    entry.Append(settingName + ":" + settingValue+";");
                 }
             }
             // Each list is added only if a flag was collected. The dot after its last number is
             // trimmed first.
-            if (settingsWithIntValue.ToString() != "SY1:")
+            if (trueFlags.ToString() != "SY1:")
             {
-                settingsWithIntValue.Remove(settingsWithIntValue.Length - 1, 1);
-                products.Append(settingsWithIntValue.ToString() + ";");
+                trueFlags.Remove(trueFlags.Length - 1, 1);
+                entry.Append(trueFlags.ToString() + ";");
             }
-            if (settingWithTrueFalseValue.ToString() != "SY0:")
+            if (falseFlags.ToString() != "SY0:")
             {
-                settingWithTrueFalseValue.Remove(settingWithTrueFalseValue.Length - 1, 1);
-                products.Append(settingWithTrueFalseValue.ToString()+ ";");
+                falseFlags.Remove(falseFlags.Length - 1, 1);
+                entry.Append(falseFlags.ToString()+ ";");
             }
             // Drops the ';' after the final entry before the closing quote.
-            products.Remove(products.Length - 1, 1);
-            products.Append("\"");
-            return products.ToString();
+            entry.Remove(entry.Length - 1, 1);
+            entry.Append("\"");
+            return entry.ToString();
 
         }
 
@@ -149,9 +147,9 @@ namespace ValtaDex
         /// </summary>
         private static string GetBarcodeActionsDisableTask(string tempBarcodeActionsTask)
         {
-            dynamic _task = JsonConvert.DeserializeObject(tempBarcodeActionsTask);
-            StringBuilder products = new StringBuilder("\"BS0\":\"");
-            foreach (dynamic item in _task)
+            dynamic parsedData = JsonConvert.DeserializeObject(tempBarcodeActionsTask);
+            StringBuilder entry = new StringBuilder("\"BS0\":\"");
+            foreach (dynamic item in parsedData)
             {
                 string settingName = item.SettingName;
                 string settingValue = item.Value;
@@ -165,16 +163,16 @@ namespace ValtaDex
                     {
                         settingValue = "0";
                     }
-                    products.Append(settingName + ":" + settingValue);
+                    entry.Append(settingName + ":" + settingValue);
                 }
             }
             // With no BA item nothing is emitted, rather than an empty BS0 entry.
-            if (products.ToString().Equals("\"BS0\":\""))
+            if (entry.ToString().Equals("\"BS0\":\""))
             {
                 return "";
             }
-            products.Append("\"");
-            return products.ToString();
+            entry.Append("\"");
+            return entry.ToString();
 
         }
 
@@ -183,11 +181,11 @@ namespace ValtaDex
         /// </summary>
         public static List<string> GetLCK2Task(string tempLCK2)
         {
-            dynamic _task = JsonConvert.DeserializeObject(tempLCK2);
-            List<string> products = new List<string>();
-            foreach (dynamic item in _task)
+            dynamic parsedData = JsonConvert.DeserializeObject(tempLCK2);
+            List<string> entries = new List<string>();
+            foreach (dynamic item in parsedData)
             {
-                StringBuilder product = new StringBuilder("\"LCK2\":\"");
+                StringBuilder entry = new StringBuilder("\"LCK2\":\"");
                 string labelName = item.LabelName;
                 labelName = AddEscapeChars(labelName);
                 string url = item.URL;
@@ -196,12 +194,12 @@ namespace ValtaDex
                 // missing flag gives null and the item is skipped.
                 if (includeInOutput == "true" || includeInOutput == "True")
                 {
-                    product.Append("L:"+labelName+";U:"+url+"\"");
-                    products.Add(product.ToString());
+                    entry.Append("L:"+labelName+";U:"+url+"\"");
+                    entries.Add(entry.ToString());
                 }
 
             }
-            return products;
+            return entries;
 
         }
 

@@ -26,20 +26,20 @@ namespace ValtaDex
                 // this order: ServerIpAddress, ServerPort, SslCertPath, Version. A missing key
                 // gives index -1, and Substring then throws, which is logged below.
                 var config = File.ReadAllText(Program.publicRsrcPath + Program.serverConfigFileName);
-                var ipIndex = config.IndexOf("ServerIpAddress\":");
-                var portIndex = config.IndexOf(",\"ServerPort\":");
-                var ipAddress = config.Substring(ipIndex + 17, portIndex - (ipIndex + 17)).Replace("\"", "");
-                ipIndex = config.IndexOf("ServerPort\":");
-                portIndex = config.IndexOf(",\"SslCertPath\":");
-                var port = config.Substring(ipIndex + 12, portIndex - (ipIndex + 12));
-                var port_num = int.Parse(port);
-                ipIndex = config.IndexOf("SslCertPath\":");
-                portIndex = config.IndexOf(",\"Version\":");
+                var keyIndex = config.IndexOf("ServerIpAddress\":");
+                var nextKeyIndex = config.IndexOf(",\"ServerPort\":");
+                var ipAddress = config.Substring(keyIndex + 17, nextKeyIndex - (keyIndex + 17)).Replace("\"", "");
+                keyIndex = config.IndexOf("ServerPort\":");
+                nextKeyIndex = config.IndexOf(",\"SslCertPath\":");
+                var port = config.Substring(keyIndex + 12, nextKeyIndex - (keyIndex + 12));
+                var portNumber = int.Parse(port);
+                keyIndex = config.IndexOf("SslCertPath\":");
+                nextKeyIndex = config.IndexOf(",\"Version\":");
                 // JSON escapes each backslash as two, so these are collapsed back into single
                 // backslashes to make a usable Windows path.
-                var cert = config.Substring(ipIndex + 13, portIndex - (ipIndex + 13)).Replace("\"", "").Replace("\\\\", "\\");
+                var cert = config.Substring(keyIndex + 13, nextKeyIndex - (keyIndex + 13)).Replace("\"", "").Replace("\\\\", "\\");
                 Program.LogException(new Exception("Got Server Details! \n" + ipAddress + "\n" + port + "\n" + cert));
-                _server = new Server(ipAddress, port_num, cert);
+                _server = new Server(ipAddress, portNumber, cert);
                 _server.Start();
             }
             catch (Exception ex)
