@@ -20,33 +20,33 @@ namespace SellaVio
             //pass - the networks password (if any)
             //phase2 - this is either 0, 1, 2, 3, or 4, corresponding to none, pap, mschap, mschapv2, or gtc
 
-            dynamic xxx = Newtonsoft.Json.JsonConvert.DeserializeObject(tempNetworks);
+            dynamic networks = Newtonsoft.Json.JsonConvert.DeserializeObject(tempNetworks);
 
             List<string> wifiNetworks = new List<string>();
             
             // Each WNI is a dynamic JObject. A property missing from the JSON reads as null. A
             // JSON null becomes an empty string when it is assigned to a string, so the later
             // checks test for both "" and the literal text "null".
-            foreach (var WNI in xxx)
+            foreach (var WNI in networks)
             {
                 // The server address and port are read on every pass. They are used only when an
                 // enterprise certificate is named rather than given as an http or https URL.
                 string serverIP = Config.serverConfig.ServerIpAddress;
                 string serverPort = Config.serverConfig.ServerPort.ToString();
                 string type = WNI.Type;
-                string networkName = WNI.NetworkSecurity;
+                string security = WNI.NetworkSecurity;
                 string ssid = WNI.SSID;
                 string password = WNI.Password;
                 string ipConfig = WNI.IpSettings;
                 string method = WNI.NetworkEapMethod;
                 string proxy = WNI.Proxy;
-                string addConfig = WNI.SaveOnly;
+                string saveOnly = WNI.SaveOnly;
                 string forgetNetworks = WNI.ForgetNetworks;
                 string setAsHidden = WNI.HiddenSsid;
                 string phase2 = WNI.Phase2Method;
                 string include = WNI.IncludeInOutput;
-                string config = WNI.IsConfigurationNetwork;
-                string persist = WNI.IsPersistent;
+                string isConfigurationNetwork = WNI.IsConfigurationNetwork;
+                string isPersistent = WNI.IsPersistent;
 
                 // The SSID and password are escaped before any segment is built. Every branch
                 // below then writes them as they are, so the escaping is done once here.
@@ -56,28 +56,28 @@ namespace SellaVio
                 // Configuration networks and persistent networks are skipped entirely and produce
                 // no line. Only the exact text "false" or "False" lets an entry through. Any other
                 // value, including "FALSE" or empty, also skips the entry.
-                if (config == "false" || config == "False")
+                if (isConfigurationNetwork == "false" || isConfigurationNetwork == "False")
                 {
-                    if (persist == "false" || persist == "False")
+                    if (isPersistent == "false" || isPersistent == "False")
                     {
                         // Maps the numeric security code to the token placed after T:. A code
                         // outside 0 to 3 is left as the raw digits and goes into the line
                         // unchanged.
-                        if (networkName == "0")
+                        if (security == "0")
                         {
-                            networkName = "Open";
+                            security = "Open";
                         }
-                        else if (networkName == "1")
+                        else if (security == "1")
                         {
-                            networkName = "WPA";
+                            security = "WPA";
                         }
-                        else if (networkName == "2")
+                        else if (security == "2")
                         {
-                            networkName = "WEP";
+                            security = "WEP";
                         }
-                        else if (networkName == "3")
+                        else if (security == "3")
                         {
-                            networkName = "EAP";
+                            security = "EAP";
                         }
 
                         // The phase 2 code becomes a name. "0" becomes empty, so the P2 segment is
@@ -119,13 +119,13 @@ namespace SellaVio
 
                                 // Open networks carry no P: segment. Every other security type
                                 // includes P:, even when the password is empty.
-                                if (networkName == "Open")
+                                if (security == "Open")
                                 {
-                                    wifi.Append("T:" + networkName + ";S:" + ssid);
+                                    wifi.Append("T:" + security + ";S:" + ssid);
                                 }
                                 else
                                 {
-                                    wifi.Append("T:" + networkName + ";S:" + ssid + ";P:" + password);
+                                    wifi.Append("T:" + security + ";S:" + ssid + ";P:" + password);
                                 }
 
                                 // When ipConfig is "1", the fixed IP segments are added in the
@@ -173,7 +173,7 @@ namespace SellaVio
                                 }
                                 // C:1 is written when SaveOnly is exactly "false" or "False". Any
                                 // other value, including an empty one, leaves C: out.
-                                if (addConfig == "false" || addConfig == "False")
+                                if (saveOnly == "false" || saveOnly == "False")
                                 {
                                     wifi.Append(";C:1");
                                 }
@@ -195,7 +195,7 @@ namespace SellaVio
                                 // type 0. It uses the same optional segments as type 0.
                                 StringBuilder wifi5 = new StringBuilder("\"W2\":\"");
 
-                                wifi5.Append("T:" + networkName + ";S:" + ssid + ";P:" + password);
+                                wifi5.Append("T:" + security + ";S:" + ssid + ";P:" + password);
 
                                 if (ipConfig == "1")
                                 {
@@ -234,7 +234,7 @@ namespace SellaVio
                                     string proxyUrl = WNI.PacUrl;
                                     wifi5.Append(";PU:" + proxyUrl);
                                 }
-                                if (addConfig == "false" || addConfig == "False")
+                                if (saveOnly == "false" || saveOnly == "False")
                                 {
                                     wifi5.Append(";C:1");
                                 }
@@ -260,7 +260,7 @@ namespace SellaVio
                                 {
                                     method = "PEAP";
 
-                                    string certID = WNI.CaCertificate;
+                                    string caCertificate = WNI.CaCertificate;
                                     string certPass = WNI.CertPassword;
                                     string doNotValidate = WNI.DoNotValidate;
                                     // Only "true" or "True" map to DV:1. Every other value gives
@@ -282,15 +282,15 @@ namespace SellaVio
                                     // appended.
                                     identity = AddEscapeChars(identity);
 
-                                    if (certID.Contains("http:") || certID.Contains("https:"))
+                                    if (caCertificate.Contains("http:") || caCertificate.Contains("https:"))
                                     {
-                                        int urlParse = certID.LastIndexOf(@"/");
-                                        string ascii = certID.Substring(urlParse + 1);
-                                        wifi2.Append("U:" + certID + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
+                                        int urlParse = caCertificate.LastIndexOf(@"/");
+                                        string ascii = caCertificate.Substring(urlParse + 1);
+                                        wifi2.Append("U:" + caCertificate + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }
                                     else
                                     {
-                                        wifi2.Append("I:" + serverIP + ":" + serverPort + ";N:" + certID + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
+                                        wifi2.Append("I:" + serverIP + ":" + serverPort + ";N:" + caCertificate + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }
 
                                     // P2 is left out when phase 2 was code 0, was empty, or was
@@ -346,7 +346,7 @@ namespace SellaVio
                                         string proxyUrl = WNI.PacUrl;
                                         wifi2.Append(";PU:" + proxyUrl);
                                     }
-                                    if (addConfig == "false" || addConfig == "False")
+                                    if (saveOnly == "false" || saveOnly == "False")
                                     {
                                         wifi2.Append(";C:1");
                                     }
@@ -370,8 +370,8 @@ namespace SellaVio
                                     // then user. The CA value alone decides between the URL form
                                     // and the server form, so the user certificate follows
                                     // whichever form the CA value selected.
-                                    string certID = WNI.CaCertificate;
-                                    string certUserId = WNI.UserCertificate;
+                                    string caCertificate = WNI.CaCertificate;
+                                    string userCertificate = WNI.UserCertificate;
                                     string certPass = WNI.CertPassword;
                                     string doNotValidate = WNI.DoNotValidate;
                                     string doNotProvide = WNI.DoNotProvide;
@@ -399,20 +399,20 @@ namespace SellaVio
 
                                     identity = AddEscapeChars(identity);
 
-                                    if (certID.Contains("http:") || certID.Contains("https:"))
+                                    if (caCertificate.Contains("http:") || caCertificate.Contains("https:"))
                                     {
-                                        int urlParse = certID.LastIndexOf(@"/");
-                                        string ascii = certID.Substring(urlParse + 1);
+                                        int urlParse = caCertificate.LastIndexOf(@"/");
+                                        string ascii = caCertificate.Substring(urlParse + 1);
                                         // When the user certificate holds no "/", LastIndexOf
                                         // returns -1. The substring then starts at 0 and N: gets
                                         // the whole value.
-                                        int urlParse1 = certUserId.LastIndexOf(@"/");
-                                        string ascii1 = certUserId.Substring(urlParse1 + 1);
-                                        wifi2.Append("U:" + certID + ";U:" + certUserId + ";N:" + ascii + ";N:" + ascii1 + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate + ";DP:" + doNotProvide);
+                                        int urlParse1 = userCertificate.LastIndexOf(@"/");
+                                        string ascii1 = userCertificate.Substring(urlParse1 + 1);
+                                        wifi2.Append("U:" + caCertificate + ";U:" + userCertificate + ";N:" + ascii + ";N:" + ascii1 + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate + ";DP:" + doNotProvide);
                                     }
                                     else
                                     {
-                                        wifi2.Append("I:" + serverIP + ":" + serverPort + ";N:" + certID + ";N:" + certUserId + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate + ";DP:" + doNotProvide);
+                                        wifi2.Append("I:" + serverIP + ":" + serverPort + ";N:" + caCertificate + ";N:" + userCertificate + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate + ";DP:" + doNotProvide);
                                     }
 
                                     if (domain != "null" && domain != "")
@@ -457,7 +457,7 @@ namespace SellaVio
                                         string proxyUrl = WNI.PacUrl;
                                         wifi2.Append(";PU:" + proxyUrl);
                                     }
-                                    if (addConfig == "false" || addConfig == "False")
+                                    if (saveOnly == "false" || saveOnly == "False")
                                     {
                                         wifi2.Append(";C:1");
                                     }
@@ -478,7 +478,7 @@ namespace SellaVio
                                     method = "TTLS";
                                     // TTLS writes the same segments in the same order as PEAP.
                                     // Only the EM: value differs.
-                                    string certID = WNI.CaCertificate;
+                                    string caCertificate = WNI.CaCertificate;
                                     string certPass = WNI.CertPassword;
                                     string doNotValidate = WNI.DoNotValidate;
                                     if (doNotValidate == "true" || doNotValidate == "True")
@@ -495,15 +495,15 @@ namespace SellaVio
 
                                     identity = AddEscapeChars(identity);
 
-                                    if (certID.Contains("http:") || certID.Contains("https:"))
+                                    if (caCertificate.Contains("http:") || caCertificate.Contains("https:"))
                                     {
-                                        int urlParse = certID.LastIndexOf(@"/");
-                                        string ascii = certID.Substring(urlParse + 1);
-                                        wifi2.Append("U:" + certID + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
+                                        int urlParse = caCertificate.LastIndexOf(@"/");
+                                        string ascii = caCertificate.Substring(urlParse + 1);
+                                        wifi2.Append("U:" + caCertificate + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }
                                     else
                                     {
-                                        wifi2.Append("I:" + serverIP + ":" + serverPort + ";N:" + certID + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
+                                        wifi2.Append("I:" + serverIP + ":" + serverPort + ";N:" + caCertificate + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }
                                     if (phase2 != "null" && phase2 != "")
                                     {
@@ -556,7 +556,7 @@ namespace SellaVio
                                         string proxyUrl = WNI.PacUrl;
                                         wifi2.Append(";PU:" + proxyUrl);
                                     }
-                                    if (addConfig == "false" || addConfig == "False")
+                                    if (saveOnly == "false" || saveOnly == "False")
                                     {
                                         wifi2.Append(";C:1");
                                     }
@@ -621,7 +621,7 @@ namespace SellaVio
                                         string proxyUrl = WNI.PacUrl;
                                         wifi2.Append(";PU:" + proxyUrl);
                                     }
-                                    if (addConfig == "false" || addConfig == "False")
+                                    if (saveOnly == "false" || saveOnly == "False")
                                     {
                                         wifi2.Append(";C:1");
                                     }

@@ -32,7 +32,7 @@ namespace SellaVio
                 // by the EAP entries whose CA certificate is not a URL.
                 String serverIpAddress = Config.serverConfig.ServerIpAddress;
                 String serverPort = Config.serverConfig.ServerPort.ToString();
-                String networkConfig = network.Type;
+                String networkType = network.Type;
                 String networkSecurity = network.NetworkSecurity;
                 String NetworkSsid = network.SSID;
                 String NetworkPassword = network.Password;
@@ -77,7 +77,7 @@ namespace SellaVio
                     // Type selects the entry key: 0 gives "WIFI", 1 gives "W2", 2 gives "W3" with
                     // the EAP details, and 3 gives "W4" with the SSID alone. Any other Type yields
                     // nothing.
-                    if (networkConfig == "0")
+                    if (networkType == "0")
                     {
                         StringBuilder barcodeWifiStringBuilder = new StringBuilder("\"WIFI\":\"");
                         if (networkSecurity == "Open")
@@ -157,7 +157,7 @@ namespace SellaVio
                         }
 
                     }
-                    else if (networkConfig == "1")
+                    else if (networkType == "1")
                     {
                         // The hotspot entry always carries P:, whatever the security type, unlike
                         // the Open case of "WIFI".
@@ -216,7 +216,7 @@ namespace SellaVio
                         }
 
                     }
-                    else if (networkConfig == "2")
+                    else if (networkType == "2")
                     {
                         // The EAP method picks the field layout. 1 is PEAP, 2 is TLS, 3 is TTLS
                         // and 4 is PWD. Any other value builds the prefix but never adds an entry.
@@ -684,7 +684,7 @@ namespace SellaVio
                         }
 
                     }
-                    else if (networkConfig == "3")
+                    else if (networkType == "3")
                     {
                         // A hidden-network entry holds only the escaped SSID. Security, IP and
                         // proxy settings are not emitted for it.

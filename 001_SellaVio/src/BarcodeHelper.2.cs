@@ -41,7 +41,7 @@ namespace SellaVio
                     string networkEap = networkItem.NetworkEapMethod;
                     string networkProxy = networkItem.Proxy;
                     string networkphase2Method = networkItem.Phase2Method;
-                    string networkRemember = networkItem.IncludeInOutput;
+                    string networkIncludeInOutput = networkItem.IncludeInOutput;
                     string networkConfiguration = networkItem.IsConfigurationNetwork;
                     string networkForgetConfig = networkItem.ForgetConfigNetwork; //이전에 연결했던 Config 네트워크 삭제
                     string networkPersistent = networkItem.IsPersistent; //WLAN을 수동으로 삭제하지 못하도록 강제
@@ -60,7 +60,7 @@ namespace SellaVio
                     {
                         // An entry must be marked both as a configuration network and for output
                         // before anything is written for it.
-                        if (networkRemember == "true" || networkRemember == "True")
+                        if (networkIncludeInOutput == "true" || networkIncludeInOutput == "True")
                         {                                                                                
                             // Maps the numeric security code to the token written after "T:". A
                             // code other than 0 to 3 is written through unchanged.
@@ -275,11 +275,11 @@ namespace SellaVio
                                         networkDoNValidation = "0";
                                     }
 
-                                    string networkAnonymousIdentity = networkItem.Identity;
+                                    string networkIdentity = networkItem.Identity;
                                     string networkDomain = networkItem.Domain;
-                                    string networkAID = networkItem.AnonymousIdentity;
+                                    string networkAnonymousIdentity = networkItem.AnonymousIdentity;
 
-                                    networkAnonymousIdentity = AddEscapeChars(networkAnonymousIdentity);
+                                    networkIdentity = AddEscapeChars(networkIdentity);
 
                                     // A CA path that contains "http:" or "https:" is written as a
                                     // URL. Any other path is served from the configured server as
@@ -289,11 +289,11 @@ namespace SellaVio
                                         int pos = tempCaCertPath.LastIndexOf("/");
                                         string result = tempCaCertPath.Substring(pos + 1);
 
-                                        configNetwork.Append("U:" + tempCaCertPath + ";N:" + result + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
+                                        configNetwork.Append("U:" + tempCaCertPath + ";N:" + result + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
                                     }
                                     else
                                     {
-                                        configNetwork.Append("I:" + stServerIP + ":" + stServerPort + ";N:" + tempCaCertPath + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
+                                        configNetwork.Append("I:" + stServerIP + ":" + stServerPort + ";N:" + tempCaCertPath + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
                                     }
 
                                     // Phase 2 is written only when it is non-empty and is not the
@@ -312,10 +312,10 @@ namespace SellaVio
                                         configNetwork.Append(";D:" + networkDomain);
                                     }
 
-                                    if (networkAID != "null" && networkAID != "")
+                                    if (networkAnonymousIdentity != "null" && networkAnonymousIdentity != "")
                                     {
-                                        networkAID = AddEscapeChars(networkAID);
-                                        configNetwork.Append(";AID:" + networkAID);
+                                        networkAnonymousIdentity = AddEscapeChars(networkAnonymousIdentity);
+                                        configNetwork.Append(";AID:" + networkAnonymousIdentity);
                                     }
                                    
                                     if (networkipType == "1")
@@ -403,11 +403,11 @@ namespace SellaVio
                                         networkNoSendingUserName = "0";
                                     }
 
-                                    string networkAnonymousIdentity = networkItem.Identity;
+                                    string networkIdentity = networkItem.Identity;
                                     string networkDomain = networkItem.Domain;
-                                    string networkAID = networkItem.AnonymousIdentity;                                   
+                                    string networkAnonymousIdentity = networkItem.AnonymousIdentity;                                   
 
-                                    networkAnonymousIdentity = AddEscapeChars(networkAnonymousIdentity);
+                                    networkIdentity = AddEscapeChars(networkIdentity);
 
                                     if (tempCaCertPath.Contains("http:") || tempCaCertPath.Contains("https:"))
                                     {
@@ -424,13 +424,13 @@ namespace SellaVio
                                         // certificate path is cut the same way even if it has no
                                         // "/"; then LastIndexOf gives -1 and the whole path is
                                         // kept.
-                                        configNetwork.Append("U:" + tempCaCertPath + ";U:" + networkUserCertPath + ";N:" + result + ";N:" + result2 + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation + ";DP:" + networkNoSendingUserName);
+                                        configNetwork.Append("U:" + tempCaCertPath + ";U:" + networkUserCertPath + ";N:" + result + ";N:" + result2 + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation + ";DP:" + networkNoSendingUserName);
                                     }
                                     else
                                     {                                        
                                         // In the server form both certificate paths are written as
                                         // N fields behind one shared "I:" address.
-                                        configNetwork.Append("I:" + stServerIP + ":" + stServerPort + ";N:" + tempCaCertPath + ";N:" + networkUserCertPath + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation + ";DP:" + networkNoSendingUserName);
+                                        configNetwork.Append("I:" + stServerIP + ":" + stServerPort + ";N:" + tempCaCertPath + ";N:" + networkUserCertPath + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation + ";DP:" + networkNoSendingUserName);
                                     }
 
                                     if (networkDomain != "null" && networkDomain != "")
@@ -509,22 +509,22 @@ namespace SellaVio
                                         networkDoNValidation = "0";
                                     }
 
-                                    string networkAnonymousIdentity = networkItem.Identity;
+                                    string networkIdentity = networkItem.Identity;
                                     string networkDomain = networkItem.Domain;
-                                    string networkAID = networkItem.AnonymousIdentity;
+                                    string networkAnonymousIdentity = networkItem.AnonymousIdentity;
 
-                                    networkAnonymousIdentity = AddEscapeChars(networkAnonymousIdentity);
+                                    networkIdentity = AddEscapeChars(networkIdentity);
 
                                     if (tempCaCertPath.Contains("http:") || tempCaCertPath.Contains("https:"))
                                     {
                                         int pos = tempCaCertPath.LastIndexOf("/");
                                         string result = tempCaCertPath.Substring(pos + 1);
 
-                                        configNetwork.Append("U:" + tempCaCertPath + ";N:" + result + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
+                                        configNetwork.Append("U:" + tempCaCertPath + ";N:" + result + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
                                     }
                                     else
                                     {
-                                        configNetwork.Append("I:" + stServerIP + ":" + stServerPort + ";N:" + tempCaCertPath + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
+                                        configNetwork.Append("I:" + stServerIP + ":" + stServerPort + ";N:" + tempCaCertPath + ";S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkIdentity + ";CP:" + networkCertPwd + ";DV:" + networkDoNValidation);
                                     }
 
                                     if (networkphase2Method != "null" && networkphase2Method != "")
@@ -538,10 +538,10 @@ namespace SellaVio
                                         configNetwork.Append(";D:" + networkDomain);
                                     }
 
-                                    if (networkAID != "null" && networkAID != "")
+                                    if (networkAnonymousIdentity != "null" && networkAnonymousIdentity != "")
                                     {
-                                        networkAID = AddEscapeChars(networkAID);
-                                        configNetwork.Append(";AID:" + networkAID);
+                                        networkAnonymousIdentity = AddEscapeChars(networkAnonymousIdentity);
+                                        configNetwork.Append(";AID:" + networkAnonymousIdentity);
                                     }                                   
 
                                     if (networkipType == "1")
@@ -602,11 +602,11 @@ namespace SellaVio
                                     // PWD needs no certificates. It writes only S, P, EM and ID
                                     // before the optional address and proxy fields.
                                     networkEap = "PWD";
-                                    string networkAnonymousIdentity = networkItem.Identity;
+                                    string networkIdentity = networkItem.Identity;
 
-                                    networkAnonymousIdentity = AddEscapeChars(networkAnonymousIdentity);
+                                    networkIdentity = AddEscapeChars(networkIdentity);
 
-                                    configNetwork.Append("S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkAnonymousIdentity);
+                                    configNetwork.Append("S:" + networkSsid + ";P:" + networkPassphrase + ";EM:" + networkEap + ";ID:" + networkIdentity);
                                     
                                     if (networkipType == "1")
                                     {                                        

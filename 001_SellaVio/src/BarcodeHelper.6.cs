@@ -11,57 +11,57 @@ namespace SellaVio
     {
         public static string GetSimpleTask(string task)
         {
-            string text = "";
-            dynamic dynamic = JsonConvert.DeserializeObject(task);
+            string result = "";
+            dynamic parsedData = JsonConvert.DeserializeObject(task);
             // SerializeObject turns a JSON string into quoted text, so a name arrives as "HA0"
             // with its quotes. The comparisons below therefore include the quotes. JSON booleans
             // arrive unquoted as true or false.
-            string text2 = JsonConvert.SerializeObject(dynamic.SettingName);
-            string text3 = JsonConvert.SerializeObject(dynamic.Value);
-            string text4 = JsonConvert.SerializeObject(dynamic.IncludeInOutput);
+            string settingName = JsonConvert.SerializeObject(parsedData.SettingName);
+            string settingValue = JsonConvert.SerializeObject(parsedData.Value);
+            string includeInOutput = JsonConvert.SerializeObject(parsedData.IncludeInOutput);
             // Settings marked not for output produce an empty string rather than a command.
-            if (text4 == "false" || text4 == "False")
+            if (includeInOutput == "false" || includeInOutput == "False")
             {
                 return "";
             }
             // Escaping runs before the boolean mapping. The mapped "1" and "0" hold no special
             // characters, so the order does not affect them.
-            text3 = AddEscapeCharsSimple(text3);
-            if (text3 == "true" || text3 == "True")
+            settingValue = AddEscapeCharsSimple(settingValue);
+            if (settingValue == "true" || settingValue == "True")
             {
-                text3 = "1";
+                settingValue = "1";
             }
-            else if (text3 == "false" || text3 == "False")
+            else if (settingValue == "false" || settingValue == "False")
             {
-                text3 = "0";
+                settingValue = "0";
             }
             // For these names the value is emitted as it was serialized, so a string value keeps
             // its own quotes and a boolean stays as 1 or 0.
-            if (text2 == "\"HA0\"" || text2 == "\"BA0\"" || text2 == "\"LCK1\"" || text2 == "\"SL\"" || text2 == "\"QuariDorServiceKey\"" || text2 == "\"CPW\"" || text2 == "\"NPW\"" || text2 == "\"LED0\"" || text2 == "\"AL0\"" || text2 == "\"AL11\"" || text2 == "\"ET0\"" || text2 == "\"DS0\"" || text2 == "\"LBS0\"")
+            if (settingName == "\"HA0\"" || settingName == "\"BA0\"" || settingName == "\"LCK1\"" || settingName == "\"SL\"" || settingName == "\"QuariDorServiceKey\"" || settingName == "\"CPW\"" || settingName == "\"NPW\"" || settingName == "\"LED0\"" || settingName == "\"AL0\"" || settingName == "\"AL11\"" || settingName == "\"ET0\"" || settingName == "\"DS0\"" || settingName == "\"LBS0\"")
             {
                 // HA0 with this exact value is rewritten to the LCK0 setting with value "1".
-                if (text2 == "\"HA0\"" && text3 == "\"VALBERIO Lockdown\"")
+                if (settingName == "\"HA0\"" && settingValue == "\"VALBERIO Lockdown\"")
                 {
-                    text2 = "\"LCK0\"";
-                    text3 = "\"1\"";
-                    text = text2 + ":" + text3;
+                    settingName = "\"LCK0\"";
+                    settingValue = "\"1\"";
+                    result = settingName + ":" + settingValue;
                 }
                 else
                 {
-                    text = text2 + ":" + text3;
+                    result = settingName + ":" + settingValue;
                 }
             }
             else
             {
                 // A string value already carries its JSON quotes; any other is quoted here.
-                text = text2 + ":" + (text3.StartsWith("\"") ? text3 : "\"" + text3 + "\"");
+                result = settingName + ":" + (settingValue.StartsWith("\"") ? settingValue : "\"" + settingValue + "\"");
             }
-            return text;
+            return result;
         }
 
         private static string AddEscapeCharsSimple(string name)
         {
-            string text = name;
+            string result = name;
             // Each distinct character is replaced only once. Repeating Replace for a duplicate
             // character would escape the already escaped copies a second time.
             foreach (char c in name.Distinct())
@@ -70,10 +70,10 @@ namespace SellaVio
                 {
                     // The backslash is not in the special set, so escapes added here are never
                     // escaped again.
-                    text = text.Replace(c.ToString(), "\\" + c.ToString());
+                    result = result.Replace(c.ToString(), "\\" + c.ToString());
                 }
             }
-            return text;
+            return result;
         }
         public static bool IsSpecialCharSimple(char c)
         {
@@ -86,62 +86,60 @@ namespace SellaVio
 
         public static string GetScannerSettingsTask(string task)
         {
-            dynamic dynamic = JsonConvert.DeserializeObject(task);
-            StringBuilder stringBuilder = new StringBuilder("SY1:");
-            StringBuilder stringBuilder2 = new StringBuilder("SY0:");
-            StringBuilder stringBuilder3 = new StringBuilder("\"BS0\":\"");
-            foreach (dynamic item in dynamic)
+            dynamic parsedData = JsonConvert.DeserializeObject(task);
+            StringBuilder trueFlags = new StringBuilder("SY1:");
+            StringBuilder falseFlags = new StringBuilder("SY0:");
+            StringBuilder entry = new StringBuilder("\"BS0\":\"");
+            foreach (dynamic item in parsedData)
             {
-                string text = item.SettingName;
-                string text2 = item.Value;
-                text2 = AddEscapeChars(text2);
+                string settingName = item.SettingName;
+                string settingValue = item.Value;
+                settingValue = AddEscapeChars(settingValue);
                 // SY settings are grouped by state. For example, SY12=true and SY7=true give
                 // "SY1:12.7", and SY3=false gives "SY0:3".
-                if (text.StartsWith("SY"))
+                if (settingName.StartsWith("SY"))
                 {
-                    if (text2 == "true" || text2 == "True")
+                    if (settingValue == "true" || settingValue == "True")
                     {
-                        string text3 = text.Replace("SY", "");
-                        stringBuilder.Append(text3 + ".");
+                        trueFlags.Append(settingName.Replace("SY", "") + ".");
                     }
-                    else if (text2 == "false" || text2 == "False")
+                    else if (settingValue == "false" || settingValue == "False")
                     {
-                        string text4 = text.Replace("SY", "");
-                        stringBuilder2.Append(text4 + ".");
+                        falseFlags.Append(settingName.Replace("SY", "") + ".");
                     }
                 }
-                else if (!text.Equals("BA"))
+                else if (!settingName.Equals("BA"))
                 {
-                    if (text2 == "true" || text2 == "True")
+                    if (settingValue == "true" || settingValue == "True")
                     {
-                        text2 = "1";
+                        settingValue = "1";
                     }
-                    else if (text2 == "false" || text2 == "False")
+                    else if (settingValue == "false" || settingValue == "False")
                     {
-                        text2 = "0";
+                        settingValue = "0";
                     }
-                    stringBuilder3.Append(text + ":" + text2 + ";");
+                    entry.Append(settingName + ":" + settingValue + ";");
                 }
             }
             // A group is added only if it received at least one entry. The trailing dot is dropped
             // first.
-            if (stringBuilder.ToString() != "SY1:")
+            if (trueFlags.ToString() != "SY1:")
             {
-                stringBuilder.Remove(stringBuilder.Length - 1, 1);
-                stringBuilder3.Append(stringBuilder.ToString() + ";");
+                trueFlags.Remove(trueFlags.Length - 1, 1);
+                entry.Append(trueFlags.ToString() + ";");
             }
-            if (stringBuilder2.ToString() != "SY0:")
+            if (falseFlags.ToString() != "SY0:")
             {
-                stringBuilder2.Remove(stringBuilder2.Length - 1, 1);
-                stringBuilder3.Append(stringBuilder2.ToString() + ";");
+                falseFlags.Remove(falseFlags.Length - 1, 1);
+                entry.Append(falseFlags.ToString() + ";");
             }
-            if (stringBuilder3.ToString() != "\"BS0\":\"")
+            if (entry.ToString() != "\"BS0\":\"")
             {
                 // This replaces the final ';' with the closing quote, giving for example
                 // "BS0":"X:1;SY1:12.7".
-                stringBuilder3.Remove(stringBuilder3.Length - 1, 1);
-                stringBuilder3.Append("\"");
-                return stringBuilder3.ToString();
+                entry.Remove(entry.Length - 1, 1);
+                entry.Append("\"");
+                return entry.ToString();
             }
             // An input with no usable settings gives an empty string.
             return "";
@@ -149,55 +147,55 @@ namespace SellaVio
 
         private static string GetBarcodeActionsDisableTask(string tempBarcodeActionsTask)
         {
-            dynamic dynamic = JsonConvert.DeserializeObject(tempBarcodeActionsTask);
-            StringBuilder stringBuilder = new StringBuilder("\"BS0\":\"");
-            foreach (dynamic item in dynamic)
+            dynamic parsedData = JsonConvert.DeserializeObject(tempBarcodeActionsTask);
+            StringBuilder entry = new StringBuilder("\"BS0\":\"");
+            foreach (dynamic item in parsedData)
             {
-                string text = item.SettingName;
-                string text2 = item.Value;
-                if (text.Equals("BA"))
+                string settingName = item.SettingName;
+                string settingValue = item.Value;
+                if (settingName.Equals("BA"))
                 {
-                    if (text2 == "true" || text2 == "True")
+                    if (settingValue == "true" || settingValue == "True")
                     {
-                        text2 = "1";
+                        settingValue = "1";
                     }
-                    else if (text2 == "false" || text2 == "False")
+                    else if (settingValue == "false" || settingValue == "False")
                     {
-                        text2 = "0";
+                        settingValue = "0";
                     }
-                    stringBuilder.Append(text + ":" + text2);
+                    entry.Append(settingName + ":" + settingValue);
                 }
             }
             // Without any BA entry no command is produced.
-            if (stringBuilder.ToString().Equals("\"BS0\":\""))
+            if (entry.ToString().Equals("\"BS0\":\""))
             {
                 return "";
             }
-            stringBuilder.Append("\"");
-            return stringBuilder.ToString();
+            entry.Append("\"");
+            return entry.ToString();
         }
 
         public static List<string> GetLCK2Task(string tempLCK2)
         {
-            dynamic dynamic = JsonConvert.DeserializeObject(tempLCK2);
-            List<string> list = new List<string>();
-            foreach (dynamic item in dynamic)
+            dynamic parsedData = JsonConvert.DeserializeObject(tempLCK2);
+            List<string> entries = new List<string>();
+            foreach (dynamic item in parsedData)
             {
                 // A fresh builder is made for each entry, so every included label yields its own
                 // LCK2 string.
-                StringBuilder stringBuilder = new StringBuilder("\"LCK2\":\"");
-                string text = item.LabelName;
-                text = AddEscapeChars(text);
-                string text2 = item.URL;
-                string value = item.IncludeInOutput;
+                StringBuilder entry = new StringBuilder("\"LCK2\":\"");
+                string labelName = item.LabelName;
+                labelName = AddEscapeChars(labelName);
+                string url = item.URL;
+                string includeInOutput = item.IncludeInOutput;
                 // Both casings are accepted because the value is read as text.
-                if (value == "true" || value == "True")
+                if (includeInOutput == "true" || includeInOutput == "True")
                 {
-                    stringBuilder.Append("L:" + text + ";U:" + text2 + "\"");
-                    list.Add(stringBuilder.ToString());
+                    entry.Append("L:" + labelName + ";U:" + url + "\"");
+                    entries.Add(entry.ToString());
                 }
             }
-            return list;
+            return entries;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace SellaVio
         /// <summary>
         /// Get serialized CAD0 tasks
         /// </summary>
-        public static List<string> GetCAD0Task(string tempLCK2)
+        public static List<string> GetCAD0Task(string tempCAD0)
         {
-            dynamic taskJson = JsonConvert.DeserializeObject(tempLCK2);
+            dynamic taskJson = JsonConvert.DeserializeObject(tempCAD0);
             List<string> cad0List = new List<string>();
             // The JSON must be an array of task objects. Entries not marked for output add
             // nothing, so an empty or all-excluded array returns an empty list.
@@ -40,9 +40,9 @@ namespace SellaVio
         /// <summary>
         /// Get serialized CAC0 tasks
         /// </summary>
-        public static List<string> GetCAC0Task(string tempLCK2)
+        public static List<string> GetCAC0Task(string tempCAC0)
         {
-            dynamic taskJson = JsonConvert.DeserializeObject(tempLCK2);
+            dynamic taskJson = JsonConvert.DeserializeObject(tempCAC0);
             List<string> cac0List = new List<string>();
             foreach (var task in taskJson)
             {
@@ -61,9 +61,9 @@ namespace SellaVio
         /// <summary>
         /// Get serialized LA0 tasks
         /// </summary>
-        public static List<string> GetLA0Task(string tempLCK2)
+        public static List<string> GetLA0Task(string tempLA0)
         {
-            dynamic taskJson = JsonConvert.DeserializeObject(tempLCK2);
+            dynamic taskJson = JsonConvert.DeserializeObject(tempLA0);
             List<string> la0List = new List<string>();
             foreach (var task in taskJson)
             {

@@ -8,19 +8,19 @@ namespace SellaVio
         /// <summary>
         /// Handles the ADD_PROV_BARCODE_RESPONSE Task (DPCIdentifier == AW0)
         /// </summary>
-        /// <param name="tempMDM0">tempMDM0</param>
+        /// <param name="tempAW0">tempAW0</param>
         /// <returns>string</returns>
-        private static string GetAW0Task(string tempMDM0)
+        private static string GetAW0Task(string tempAW0)
         {
             StringBuilder sb = new StringBuilder("\"AW0\":\"");
-            dynamic o2 = JsonConvert.DeserializeObject(tempMDM0);
+            dynamic parsedData = JsonConvert.DeserializeObject(tempAW0);
 
             // Only the exact strings "true" and "True" count; any other value, including "TRUE",
             // yields an empty string instead of a fragment.
-            string includeInOutput = o2.IncludeInOutput;
+            string includeInOutput = parsedData.IncludeInOutput;
             if (includeInOutput == "true" || includeInOutput == "True")
             {
-                string apkType = o2.ApkType;
+                string apkType = parsedData.ApkType;
 
                 // ApkType accepts either the name or its digit ("Local"/"0", "URL"/"1"); any other
                 // value appends no app source at all.
@@ -28,7 +28,7 @@ namespace SellaVio
                 {
                     string serverIP = Config.serverConfig.ServerIpAddress;
                     string serverPort = Config.serverConfig.ServerPort.ToString();
-                    string apkFileName = o2.ApkFileName;
+                    string apkFileName = parsedData.ApkFileName;
 
                     // Port 19830 is left out of the address, giving "S:host::file"; any other port
                     // is written as "S:host:port::file".
@@ -43,15 +43,15 @@ namespace SellaVio
                 }
                 else if (apkType == "URL" || apkType == "1")
                 {
-                    string apkURL = o2.ApkURL;
+                    string apkURL = parsedData.ApkURL;
 
                     sb.Append("FT:" + 1 + ";U:" + apkURL);
                 }
 
-                string credentialsType = o2.CredentialsType;
+                string credentialsType = parsedData.CredentialsType;
                 if (credentialsType == "Local" || credentialsType == "0")
                 {
-                    string concatCreds = o2.CredentialsFileName;
+                    string concatCreds = parsedData.CredentialsFileName;
                     string serverIP = Config.serverConfig.ServerIpAddress;
                     string serverPort = Config.serverConfig.ServerPort.ToString();
 
@@ -66,7 +66,7 @@ namespace SellaVio
                 }
                 else if (credentialsType == "URL" || credentialsType == "1")
                 {
-                    string concatCreds = o2.CredentialsURL;
+                    string concatCreds = parsedData.CredentialsURL;
                     sb.Append(";CT:1;U2:" + concatCreds + "\"");
                 }
                 else
@@ -86,31 +86,31 @@ namespace SellaVio
         /// <summary>
         /// Handles the ADD_PROV_BARCODE_RESPONSE Task (DPCIdentifier == AVL0)
         /// </summary>
-        /// <param name="tempMDM0">tempMDM0</param>
+        /// <param name="tempAVL0">tempAVL0</param>
         /// <returns>string</returns>
-        private static string GetAVL0Task(string tempMDM0)
+        private static string GetAVL0Task(string tempAVL0)
         {
             // The result has the form "AVL0":"FT:...;O:n;ID:...;P:...;SV:...", a key and quoted
             // value without surrounding braces.
             StringBuilder sb = new StringBuilder("\"AVL0\":\"");
-            dynamic o2 = JsonConvert.DeserializeObject(tempMDM0);
+            dynamic parsedData = JsonConvert.DeserializeObject(tempAVL0);
 
-            string includeInOutput = o2.IncludeInOutput;
+            string includeInOutput = parsedData.IncludeInOutput;
             if (includeInOutput == "true" || includeInOutput == "True")
             {
-                string apkType = o2.ApkType;
-                string deviceOwner = o2.DeviceOwner;
-                string enrollID = o2.EnrollId;
-                string password = o2.Password;
+                string apkType = parsedData.ApkType;
+                string deviceOwner = parsedData.DeviceOwner;
+                string enrollID = parsedData.EnrollId;
+                string password = parsedData.Password;
                 // Here SV comes from the JSON "Server" field, not from the local server
                 // configuration used for the app download.
-                string serverIP = o2.Server;
+                string serverIP = parsedData.Server;
 
                 if (apkType == "Local" || apkType == "0")
                 {
                     string serverIpAddress = Config.serverConfig.ServerIpAddress;
                     string serverPort = Config.serverConfig.ServerPort.ToString();
-                    string apkFileName = o2.ApkFileName;
+                    string apkFileName = parsedData.ApkFileName;
 
                     if (serverPort == "19830")
                     {
@@ -123,7 +123,7 @@ namespace SellaVio
                 }
                 else if (apkType == "URL" || apkType == "1")
                 {
-                    string apkURL = o2.ApkURL;
+                    string apkURL = parsedData.ApkURL;
                     sb.Append("FT:" + 1 + ";U:" + apkURL);
                 }
 

@@ -523,11 +523,11 @@ namespace SellaVio
             config.Version = version; // set the version at the end
             // The whole profile is serialized, including settings marked IncludeInOutput false.
             // That flag does not keep them out of the saved file.
-            string text = JsonConvert.SerializeObject(config);
+            string json = JsonConvert.SerializeObject(config);
             // The path is built by plain concatenation, so namedConfigDir must end with a
             // directory separator. For example, "C:\cfg\" + "Site1" + ".json" gives
             // "C:\cfg\Site1.json". WriteAllText replaces any existing file of that name.
-            File.WriteAllText(namedConfigDir + config.ConfigurationName + ".json", text);
+            File.WriteAllText(namedConfigDir + config.ConfigurationName + ".json", json);
 
         }
 
@@ -1009,10 +1009,10 @@ namespace SellaVio
             }
             // Stamped last, so a failure earlier in the method leaves the file on disk unwritten.
             config.Version = version; // set the version at the end
-            string text = JsonConvert.SerializeObject(config);
+            string json = JsonConvert.SerializeObject(config);
             // namedConfigDir must end with a separator. Any existing file for this profile is
             // overwritten.
-            File.WriteAllText(namedConfigDir + config.ConfigurationName + ".json", text);
+            File.WriteAllText(namedConfigDir + config.ConfigurationName + ".json", json);
         }
     }
 }
