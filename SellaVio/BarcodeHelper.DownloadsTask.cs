@@ -25,7 +25,7 @@ namespace SellaVio
                 // Server settings are read again for every entry, so every server-hosted command
                 // in one call uses the same address only if the config stays the same while the
                 // loop runs.
-                string serverIpAdress = Config.serverConfig.ServerIpAddress;
+                string serverIpAddress = Config.serverConfig.ServerIpAddress;
                 string serverPort = Config.serverConfig.ServerPort.ToString();
                 string type = item.Type;
                 string fileName = item.FileName;
@@ -100,11 +100,11 @@ namespace SellaVio
                         // "host:port::file".
                         if(serverPort == "19830")
                         {
-                            cmd.Append(serverIpAdress + "::" + fileName);
+                            cmd.Append(serverIpAddress + "::" + fileName);
                         }
                         else
                         {
-                            cmd.Append(serverIpAdress + ":" + serverPort + "::" + fileName);
+                            cmd.Append(serverIpAddress + ":" + serverPort + "::" + fileName);
                         }
 
                         if (!string.IsNullOrEmpty(path) && path != "null")
@@ -121,11 +121,11 @@ namespace SellaVio
 
                         if (serverPort == "19830")
                         {
-                            cmd.Append(serverIpAdress + "::" + fileName);
+                            cmd.Append(serverIpAddress + "::" + fileName);
                         }
                         else
                         {
-                            cmd.Append(serverIpAdress + ":" + serverPort + "::" + fileName);
+                            cmd.Append(serverIpAddress + ":" + serverPort + "::" + fileName);
                         }
 
                         if (!string.IsNullOrEmpty(path) && path != "null")
@@ -150,11 +150,11 @@ namespace SellaVio
 
                         if (serverPort == "19830")
                         {
-                            cmd.Append(serverIpAdress + "::" + fileName);
+                            cmd.Append(serverIpAddress + "::" + fileName);
                         }
                         else
                         {
-                            cmd.Append(serverIpAdress + ":" + serverPort + "::" + fileName);
+                            cmd.Append(serverIpAddress + ":" + serverPort + "::" + fileName);
                         }
 
 

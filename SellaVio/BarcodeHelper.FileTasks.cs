@@ -16,7 +16,7 @@ namespace SellaVio
             {
                 string delPath = deleteItem.Path;
                 string delFileName = deleteItem.FileName;
-                string takedelAllSubDir = deleteItem.DeleteAll;
+                string deleteAll = deleteItem.DeleteAll;
                 string delIncludeInOutput = deleteItem.IncludeInOutput;
                 // Only "true" or "True" count; any other value, including a missing field, leaves
                 // the item out.
@@ -26,16 +26,16 @@ namespace SellaVio
 
                     // Values other than true/false in either case pass through unchanged as the DA
                     // field.
-                    if (takedelAllSubDir == "true" || takedelAllSubDir == "True")
+                    if (deleteAll == "true" || deleteAll == "True")
                     {
-                        takedelAllSubDir = "1";
+                        deleteAll = "1";
                     }
-                    else if (takedelAllSubDir == "false" || takedelAllSubDir == "False")
+                    else if (deleteAll == "false" || deleteAll == "False")
                     {
-                        takedelAllSubDir = "0";
+                        deleteAll = "0";
                     }
 
-                    sb.Append("P:" + delPath + ";N:" + delFileName + ";DA:" + takedelAllSubDir + "\"");
+                    sb.Append("P:" + delPath + ";N:" + delFileName + ";DA:" + deleteAll + "\"");
                     deleteFileList.Add(sb.ToString());
                 }
             }
@@ -44,7 +44,7 @@ namespace SellaVio
 
         private static string GetSystemWallpaper(string downloads)
         {
-            string Wallpaper = "";
+            string wallpaper = "";
             dynamic dynamicDownloadResults = JsonConvert.DeserializeObject(downloads);
 
             List<string> downloadFileList = new List<string>();
@@ -54,21 +54,21 @@ namespace SellaVio
                 string fileName = downloadItem.FileName;
                 string filePath = downloadItem.Path;
                 string fileURL = downloadItem.URL;
-                string Wallpaper_temp = downloadItem.Wallpaper;
+                string wallpaperFlag = downloadItem.Wallpaper;
                 string downloadIncludeInOutput = downloadItem.IncludeInOutput;
 
                 if (downloadIncludeInOutput == "true" || downloadIncludeInOutput == "True")
                 {
                     // Only the first included item flagged as wallpaper is used; the loop stops
                     // there, and the result stays "" if none is flagged.
-                    if (Wallpaper_temp == "true" || Wallpaper_temp == "True")
+                    if (wallpaperFlag == "true" || wallpaperFlag == "True")
                     {
-                        Wallpaper = "\"SWP\":\"" + fileName + "\"";
+                        wallpaper = "\"SWP\":\"" + fileName + "\"";
                         break;
                     }
                 }
             }
-            return Wallpaper;
+            return wallpaper;
         }
 
 

@@ -285,8 +285,8 @@ namespace SellaVio
                                     if (caCertificate.Contains("http:") || caCertificate.Contains("https:"))
                                     {
                                         int urlParse = caCertificate.LastIndexOf(@"/");
-                                        string ascii = caCertificate.Substring(urlParse + 1);
-                                        wifi2.Append("U:" + caCertificate + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
+                                        string caCertificateName = caCertificate.Substring(urlParse + 1);
+                                        wifi2.Append("U:" + caCertificate + ";N:" + caCertificateName + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }
                                     else
                                     {
@@ -402,13 +402,13 @@ namespace SellaVio
                                     if (caCertificate.Contains("http:") || caCertificate.Contains("https:"))
                                     {
                                         int urlParse = caCertificate.LastIndexOf(@"/");
-                                        string ascii = caCertificate.Substring(urlParse + 1);
+                                        string caCertificateName = caCertificate.Substring(urlParse + 1);
                                         // When the user certificate holds no "/", LastIndexOf
                                         // returns -1. The substring then starts at 0 and N: gets
                                         // the whole value.
                                         int urlParse1 = userCertificate.LastIndexOf(@"/");
-                                        string ascii1 = userCertificate.Substring(urlParse1 + 1);
-                                        wifi2.Append("U:" + caCertificate + ";U:" + userCertificate + ";N:" + ascii + ";N:" + ascii1 + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate + ";DP:" + doNotProvide);
+                                        string userCertificateName = userCertificate.Substring(urlParse1 + 1);
+                                        wifi2.Append("U:" + caCertificate + ";U:" + userCertificate + ";N:" + caCertificateName + ";N:" + userCertificateName + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate + ";DP:" + doNotProvide);
                                     }
                                     else
                                     {
@@ -498,8 +498,8 @@ namespace SellaVio
                                     if (caCertificate.Contains("http:") || caCertificate.Contains("https:"))
                                     {
                                         int urlParse = caCertificate.LastIndexOf(@"/");
-                                        string ascii = caCertificate.Substring(urlParse + 1);
-                                        wifi2.Append("U:" + caCertificate + ";N:" + ascii + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
+                                        string caCertificateName = caCertificate.Substring(urlParse + 1);
+                                        wifi2.Append("U:" + caCertificate + ";N:" + caCertificateName + ";S:" + ssid + ";P:" + password + ";EM:" + method + ";ID:" + identity + ";CP:" + certPass + ";DV:" + doNotValidate);
                                     }
                                     else
                                     {

@@ -259,17 +259,17 @@ namespace SellaVio
             // The name check is exact and case-sensitive and scans the whole list. "Main" and
             // "main" count as different profiles here, yet they map to the same .json file on a
             // case-insensitive Windows file system.
-            bool allReadyExist = false;
+            bool alreadyExists = false;
 
             foreach (DataObjects.NamedConfiguration config in namedConfigs)
             {
                 if (config.ConfigurationName == configName)
                 {
-                    allReadyExist = true;
+                    alreadyExists = true;
                 }
             }
 
-            if (allReadyExist == false)
+            if (alreadyExists == false)
             {
                 DataObjects.NamedConfiguration namedConfig = CreateDefaultNamedConfigObject();
                 // Only this profile's flag is set. Any profile already marked default keeps its
@@ -310,7 +310,7 @@ namespace SellaVio
 
             // True means nothing was created or written. False means a new file exists and the
             // profile is in namedConfigs.
-            return allReadyExist;
+            return alreadyExists;
         }
 
         /// <summary>
@@ -322,17 +322,17 @@ namespace SellaVio
         ///  <returns> true if this config name already exists</returns>
         public static bool DuplicateConfig(string configName, bool makeDefault, string duplicatedName)
         {
-            bool allReadyExist = false;
+            bool alreadyExists = false;
 
             foreach (DataObjects.NamedConfiguration config in namedConfigs)
             {
                 if (config.ConfigurationName == configName)
                 {
-                    allReadyExist = true;
+                    alreadyExists = true;
                 }
             }
 
-            if (allReadyExist == false)
+            if (alreadyExists == false)
             {
                 // The source is read from its file on disk, not from namedConfigs, so changes to
                 // the source profile that were never saved are not copied. Directory.GetFiles
@@ -381,7 +381,7 @@ namespace SellaVio
             // False only says the new name was free. It is also returned when no file named
             // duplicatedName + ".json" was found, or when its JSON could not be read, and then
             // nothing is created.
-            return allReadyExist;
+            return alreadyExists;
         }
 
         /// <summary>
