@@ -17,26 +17,26 @@ namespace PriteNix.App_Code
 
         public bool IsServiceRunning(string serviceDisplayName)
         {
-            bool IsServiceRunning = false;
+            bool isRunning = false;
 
-            ServiceController[] Services = ServiceController.GetServices();
+            ServiceController[] services = ServiceController.GetServices();
 
-            if(Services != null && Services.Length > 0)
+            if(services != null && services.Length > 0)
             {
-                foreach (ServiceController s in Services)
+                foreach (ServiceController s in services)
                 {
                     if (s.DisplayName == serviceDisplayName)
                     {
                         if (s.Status == ServiceControllerStatus.Running || s.Status == ServiceControllerStatus.StartPending || s.Status == ServiceControllerStatus.ContinuePending)
                         {
-                            IsServiceRunning = true;
+                            isRunning = true;
                             break;
                         }
                     }
                 }
             }
 
-            return IsServiceRunning;
+            return isRunning;
         }
 
         public int StartService(string serviceDisplayName)
@@ -70,13 +70,13 @@ namespace PriteNix.App_Code
 
             int retVal = 0;
 
-            ServiceController[] Services = ServiceController.GetServices();
+            ServiceController[] services = ServiceController.GetServices();
             ServiceController service = null;
             ServiceController s = null;
 
-            if (Services != null && Services.Length > 0)
+            if (services != null && services.Length > 0)
             {
-                foreach (ServiceController service_loop in Services)
+                foreach (ServiceController service_loop in services)
                 {
                     s = service_loop;
 
@@ -133,13 +133,13 @@ namespace PriteNix.App_Code
 
             int retVal = 0;
 
-            ServiceController[] Services = ServiceController.GetServices();
+            ServiceController[] services = ServiceController.GetServices();
             ServiceController service = null;
             ServiceController s = null;
 
-            if (Services != null && Services.Length > 0)
+            if (services != null && services.Length > 0)
             {
-                foreach (ServiceController service_loop in Services)
+                foreach (ServiceController service_loop in services)
                 {
                     s = service_loop;
 
@@ -169,11 +169,11 @@ namespace PriteNix.App_Code
         {
             ServiceController retVal = null;
 
-            ServiceController[] Services = ServiceController.GetServices();
+            ServiceController[] services = ServiceController.GetServices();
 
-            if (Services != null && Services.Length > 0)
+            if (services != null && services.Length > 0)
             {
-                foreach (ServiceController s in Services)
+                foreach (ServiceController s in services)
                 {
                     if (s.DisplayName == serviceDisplayName)
                     {
